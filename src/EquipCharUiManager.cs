@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EquipCharUiManager : MonoBehaviour
+{
+    public Transform m_Parent;
+    public EquipCharDetail m_Detail;
+    private List<ItemEquipChar> lstItem = new List<ItemEquipChar>();
+    // Use this for initialization
+    void Start()
+    {
+        LoadData();
+    }
+    /// <summary>
+    /// Builds one grid item per data row and selects the first entry, showing its detail.
+    /// </summary>
+    private void LoadData()
+    {
+        EquipCharData[] datas = EquipCharManager.Instance.GetDatas();
+        for (int i = 0; i < datas.Length; i++)
+        {
+            ItemEquipChar beh = Instantiate(Resources.Load("ItemEquipChar", typeof(ItemEquipChar))) as ItemEquipChar;
+            beh.transform.SetParent(m_Parent, false);
+            beh.SetData(datas[i]);
+            beh.OnClick += Item_OnClick;
+            if (i == 0)
+            {
+                m_Detail.ShowData(datas[i]);
+                // Every item is told that entry 0 is selected, so only the first item shows its
+                // highlight.
+                beh.SetSelect(datas[0]);
+            }
+            else
+            {
+                beh.SetSelect(datas[0]);
+            }
+        
+            lstItem.Add(beh);
+        }
+    }
+
+    /// <summary>
+    /// Shows the clicked entry and moves the highlight by letting each item compare Ids with it.
+    /// </summary>
+    void Item_OnClick(EquipCharData data)
+    {
+       
+        m_Detail.ShowData(data);
+        for (int i = 0; i < lstItem.Count; i++)
+        {
+            lstItem[i].SetSelect(data);
+        }
+    }
+
+  
+}
