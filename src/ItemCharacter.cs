@@ -138,7 +138,7 @@ public class ItemCharacter : MonoBehaviour, IListener
 				}
 			}
 
-			ResourceManager.Instance.UpdateResourceValue(1, CostTotal);
+			ResourceManager.Instance.UpdateResourceValue(1, -CostTotal);
 
 			TutorialManager.Instance.NextStep();
 		}

@@ -58,9 +58,8 @@ public class SkillItem : MonoBehaviour {
 			m_Data.Level++;
 			m_Data.CalData();
 			SkillManager.Instance.SaveLv(m_Data);
-			// The cost is passed as a positive value; the resource change itself is left to
-			// ResourceManager.
-			ResourceManager.Instance.UpdateResourceValue(m_Cost.Id,value);
+			// The cost is paid as a negative change of the resource.
+			ResourceManager.Instance.UpdateResourceValue(m_Cost.Id,-value);
 			EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_SKILL_LV,this,null);
 			UpdateUI();
 			SoundScripts.Instance.PlaySoundLvUp();

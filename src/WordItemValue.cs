@@ -50,6 +50,7 @@ public class WordItemValue : MonoBehaviour, IListener
 
     public void SetText(double value)
     {
+        SetText(Carry.Convert(value));
     }
     public void SetText(string value)
     {

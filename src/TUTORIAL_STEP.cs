@@ -1,0 +1,6 @@
+public enum TUTORIAL_STEP
+{
+    TAP = 1,
+    CLICK_LVUP = 2,
+    HIRE_HELPER = 3,
+}

@@ -1,0 +1,4 @@
+public enum TUTORIAL_TYPE
+{
+    HELPER_UPGRADE_POS = 5,
+}

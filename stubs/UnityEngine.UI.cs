@@ -1,0 +1,34 @@
+// Plain stand-in for the engine's UI components (text, image); nothing is laid out or drawn, the
+// values are kept so that the game's scripts build and run without the engine.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+        public Font font { get; set; }
+        public int fontSize { get; set; } = 14;
+        public TextAnchor alignment { get; set; }
+    }
+
+    public class Image : Graphic
+    {
+        float fill = 1;
+
+        public Sprite sprite { get; set; }
+
+        // Kept between 0 and 1.
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
+    }
+}
