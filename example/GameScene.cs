@@ -212,7 +212,7 @@ public class GameScene
         {
             WordManager.Instance.ChangeLanguage(WordManager.currentLanguage == LANGUAGE_TYPE.EN ? LANGUAGE_TYPE.JP : LANGUAGE_TYPE.EN);
         };
-        Word("lbTitle", 1001, item.transform);
+        Word("lbTitle", 1002, "Boss", item.transform);
     }
 
     void BuildHelperPanel(Transform canvas)
@@ -649,11 +649,14 @@ public class GameScene
     }
 
     /// <summary>
-    /// A label whose text is the word with this id, as WordItemValue's serialized m_Id sets it.
+    /// A label with the text typed in the editor, which WordItemValue's serialized m_Id turns into
+    /// that word in the language chosen.
     /// </summary>
-    static void Word(string name, int id, Transform parent)
+    static void Word(string name, int id, string text, Transform parent)
     {
-        WordItemValue word = Label(name, parent).gameObject.AddComponent<WordItemValue>();
+        Text label = Label(name, parent);
+        label.text = text;
+        WordItemValue word = label.gameObject.AddComponent<WordItemValue>();
         typeof(WordItemValue).GetField("m_Id", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(word, id);
     }
 }
