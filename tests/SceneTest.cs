@@ -21,6 +21,7 @@ public abstract class SceneTest : IDisposable
         UnityEngine.Random.InitState(3);
         Common.m_Buy = TYPE_BUY.Buy1;
         Scene = GameScene.Load();
+        Host.Run(1);
     }
 
     /// <summary>
@@ -32,6 +33,7 @@ public abstract class SceneTest : IDisposable
         Host.UnloadScene();
         Host.QuitRequested = false;
         Scene = GameScene.Load();
+        Host.Run(1);
     }
 
     /// <summary>
@@ -72,6 +74,18 @@ public abstract class SceneTest : IDisposable
     protected static void AddGold(double value)
     {
         ResourceManager.Instance.UpdateResourceValue(1, value);
+    }
+
+    protected static double Stat(STATS_TYPE type)
+    {
+        foreach (StatsData stats in StatsManager.Instance.GetAllStats())
+        {
+            if (stats.Type == type)
+            {
+                return stats.Value;
+            }
+        }
+        return -1;
     }
 
     public void Dispose()
