@@ -20,6 +20,7 @@ public class GameScene
     public ItemHero HeroItem;
     public List<ItemCharacter> Helpers = new List<ItemCharacter>();
     public List<SkillItem> Skills = new List<SkillItem>();
+    public QuestButton QuestButton;
     public QuestItem[] Quests;
     public EquipHeroUI EquipUI;
     public RecoveryMana Mana;
@@ -293,6 +294,7 @@ public class GameScene
     GameObject BuildQuestPanel(Transform canvas)
     {
         QuestButton button = Add<QuestButton>("QuestButton", canvas);
+        QuestButton = button;
         button.bt = button.gameObject.AddComponent<MyButtonEvent>();
         button.animation = Node("Badge", button.transform);
         Press("quest", button.bt);

@@ -137,14 +137,4 @@ public class BattleTests : SceneTest
         Scene.Stage.SetDoubleCoin(true);
         Assert.Equal(2 * System.Math.Ceiling(data.MobNormalHp(10) * 0.008f + 0.0002f * 10), data.MobNormalGold(10));
     }
-
-    void KillMob()
-    {
-        EffectManager.Instance.UpdateEffect(301, 0, 1e6f);
-        EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, null);
-        Tap(1);
-        EffectManager.Instance.RemoveEffect(301, 0, 1e6f);
-        EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, null);
-        Host.Run(1.1f);
-    }
 }

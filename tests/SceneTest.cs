@@ -66,6 +66,20 @@ public abstract class SceneTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// One tap with the hero's damage raised for it kills the mob; then its death and the next
+    /// spawn run.
+    /// </summary>
+    protected static void KillMob()
+    {
+        EffectManager.Instance.UpdateEffect(301, 0, 1e6f);
+        EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, null);
+        Tap(1);
+        EffectManager.Instance.RemoveEffect(301, 0, 1e6f);
+        EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, null);
+        Host.Run(1.1f);
+    }
+
     protected static double Gold
     {
         get { return ResourceManager.Instance.GetResource(1).ValueCurrent; }
