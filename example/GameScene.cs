@@ -103,8 +103,6 @@ public class GameScene
         ui.Canvas = canvas;
         ui.BossEf = Node("BossEf", ui.transform);
         Label("lbBossEf", ui.BossEf.transform).text = "Boss!";
-        EffectTimeLife bossLife = ui.BossEf.AddComponent<EffectTimeLife>();
-        bossLife.TimeLife = 1.5f;
         ui.BossEf.SetActive(false);
         ui.PanelQuest = BuildQuestPanel(canvas);
         BuildEquipPanels(canvas);

@@ -11,18 +11,11 @@ public class CSVReader
     public static string[,] SplitCsvGrid(string text)
     {
         string[] lines = text.Split('\n');
-        int numLine = lines.Length;
-        // A trailing newline leaves an empty last line, which is not a row.
-        if (numLine > 0 && lines[numLine - 1].Trim().Length == 0)
-        {
-            numLine--;
-        }
-
         List<string[]> rows = new List<string[]>();
         int width = 0;
-        for (int i = 0; i < numLine; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            string[] row = SplitCsvLine(lines[i].TrimEnd('\r'));
+            string[] row = SplitCsvLine(lines[i]);
             rows.Add(row);
             if (row.Length > width)
             {
@@ -30,7 +23,7 @@ public class CSVReader
             }
         }
 
-        string[,] grid = new string[width, numLine + 1];
+        string[,] grid = new string[width, lines.Length + 1];
         for (int y = 0; y < rows.Count; y++)
         {
             for (int x = 0; x < rows[y].Length; x++)

@@ -9,7 +9,7 @@ public class EffectData
         TargetId = int.Parse(row[1]);
         EffectType = Id;
         valueBase = double.Parse(row[2]);
-        ConvertText = row[3].TrimEnd('\r');
+        ConvertText = row[3];
         EffectValue = valueBase;
     }
 
