@@ -28,7 +28,7 @@ namespace UnityEngine
         static string persistentDataPath;
 
         // Folder the Resources calls read from.
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string ResourcesPath { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         // Folder of Application.persistentDataPath (and of the PlayerPrefs file); created on demand.
         public static string PersistentDataPath
@@ -51,7 +51,7 @@ namespace UnityEngine
             }
         }
 
-        // Lines written by Debug.Log, LogWarning ("Warning: ") and LogError ("Error: ").
+        // Lines written by Debug.Log and LogError ("Error: ").
         public static readonly List<string> Logs = new List<string>();
 
         // The last address given to Application.OpenURL.
@@ -104,7 +104,6 @@ namespace UnityEngine
                 }
                 SendToStarted(objects, "Update");
                 RunCoroutines(false);
-                SendToStarted(objects, "LateUpdate");
                 foreach (GameObject go in scene.ToArray())
                 {
                     foreach (Rigidbody2D body in go.components.OfType<Rigidbody2D>().ToArray())
@@ -381,11 +380,7 @@ namespace UnityEngine
                 else if (b != null)
                 {
                     StopCoroutines(b);
-                    if (b.enableSent)
-                    {
-                        b.enableSent = false;
-                        b.Send("OnDisable");
-                    }
+                    b.enableSent = false;
                 }
                 else if (!nowActive && c is Rigidbody2D)
                 {
@@ -420,9 +415,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object target, float delay)
+        internal static void ScheduleDestroy(Object target)
         {
-            pendingDestroys.Add((target, WaitStart + delay));
+            pendingDestroys.Add((target, WaitStart));
         }
     }
 }

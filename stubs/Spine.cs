@@ -38,11 +38,6 @@ namespace Spine
         public bool Loop { get; set; }
         // Seconds played, counting every loop.
         public float Time { get; set; }
-
-        public override string ToString()
-        {
-            return Animation.Name;
-        }
     }
 
     public class EventData
@@ -53,8 +48,6 @@ namespace Spine
         {
             this.name = name;
         }
-
-        public string Name { get { return name; } }
     }
 
     public class Event
@@ -103,11 +96,6 @@ namespace Spine
             }
             tracks[trackIndex] = entry;
             return entry;
-        }
-
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex < tracks.Count ? tracks[trackIndex] : null;
         }
 
         // Plays every track on by delta seconds, firing the events and completions passed.
@@ -164,16 +152,6 @@ namespace Spine
             }
         }
 
-        internal AnimationState Copy()
-        {
-            AnimationState copy = new AnimationState();
-            foreach (var pair in declared)
-            {
-                copy.declared[pair.Key] = pair.Value;
-            }
-            return copy;
-        }
-
         // The names of the animations playing, track by track.
         public override string ToString()
         {
@@ -197,17 +175,12 @@ namespace Spine
         }
 
         public string Name { get; private set; }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     // Skin and attachments are recorded by name; nothing is drawn.
     public class Skeleton
     {
-        public Dictionary<string, string> Attachments { get; private set; } = new Dictionary<string, string>();
+        public Dictionary<string, string> Attachments { get; } = new Dictionary<string, string>();
         public Skin Skin { get; private set; }
 
         public void SetSkin(string skinName)
@@ -226,14 +199,6 @@ namespace Spine
             {
                 Attachments[slotName] = attachmentName;
             }
-        }
-
-        internal Skeleton Copy()
-        {
-            Skeleton copy = new Skeleton();
-            copy.Skin = Skin;
-            copy.Attachments = new Dictionary<string, string>(Attachments);
-            return copy;
         }
     }
 }
@@ -256,12 +221,6 @@ namespace Spine.Unity
         void Update()
         {
             state.Update(Time.deltaTime * timeScale);
-        }
-
-        internal override void AfterCopy()
-        {
-            state = state.Copy();
-            skeleton = skeleton.Copy();
         }
     }
 }

@@ -7,14 +7,7 @@ namespace TMPro
     public enum TextAlignmentOptions
     {
         TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight
+        Center
     }
 
     public class TMP_Text : MonoBehaviour
@@ -25,12 +18,7 @@ namespace TMPro
         public Color color { get; set; } = Color.white;
     }
 
-    [RequireComponent(typeof(MeshRenderer))]
     public class TextMeshPro : TMP_Text
-    {
-    }
-
-    public class TextMeshProUGUI : TMP_Text
     {
     }
 }

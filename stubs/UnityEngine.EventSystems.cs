@@ -61,7 +61,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance { get; set; }
     }
 
     public interface IEventSystemHandler

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
-
     public class Rigidbody2D : Component
     {
         Vector2 currentVelocity;
@@ -17,32 +11,13 @@ namespace UnityEngine
         internal bool inFlight;
 
         public float mass { get; set; } = 1;
-        public float gravityScale { get; set; } = 1;
-
-        // Setting a velocity other than zero launches the body like AddForce does.
-        public Vector2 velocity
-        {
-            get { return currentVelocity; }
-            set
-            {
-                if (value != Vector2.zero)
-                {
-                    Launch();
-                }
-                currentVelocity = value;
-            }
-        }
+        public float gravityScale { get; } = 1;
 
         // A force acts for one physics step of 0.02 s.
         public void AddForce(Vector2 force)
         {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
             Launch();
-            currentVelocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * 0.02f;
+            currentVelocity += force / mass * 0.02f;
         }
 
         void Launch()
@@ -85,28 +60,22 @@ namespace UnityEngine
         }
     }
 
-    // The landing of a body: the ground it meets is no object, so gameObject and collider are null.
+    // The landing of a body: the ground it meets is no object.
     public class Collision2D
     {
-        public Collision2D()
-        {
-        }
-
         internal Collision2D(Rigidbody2D body, Vector2 velocity)
         {
             otherRigidbody = body;
             relativeVelocity = -velocity;
         }
 
-        public GameObject gameObject { get { return null; } }
-        public Collider2D collider { get { return null; } }
         public Rigidbody2D otherRigidbody { get; private set; }
         public Vector2 relativeVelocity { get; private set; }
     }
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
+        public Vector2 offset { get; }
 
         public virtual bool OverlapPoint(Vector2 point)
         {
@@ -130,17 +99,11 @@ namespace UnityEngine
     {
         public Collider2D collider { get; set; }
         public Vector2 point { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return hit.collider != null;
-        }
     }
 
     public static class Physics2D
     {
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        public static Vector2 gravity { get; } = new Vector2(0, -9.81f);
 
         // Only the origin is tested (what a zero-length cast finds): every enabled collider of an active
         // scene object that contains it, in creation order. The direction is not followed.

@@ -16,8 +16,6 @@ namespace UnityEngine
         static float scale = 1;
 
         public static float deltaTime { get { return Step * scale; } }
-        public static float time { get { return (float)now; } }
-        public static int frameCount { get { return frames; } }
 
         public static float timeScale
         {
@@ -31,11 +29,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Host.Logs.Add(Text(message));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Host.Logs.Add("Warning: " + Text(message));
         }
 
         public static void LogError(object message)
@@ -103,11 +96,6 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             values = new Dictionary<string, object>();
@@ -164,7 +152,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown
+        English, Japanese
     }
 
     public static class Application
@@ -181,7 +169,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
 
         // Sends OnApplicationQuit and saves PlayerPrefs; Host.QuitRequested tells the host to stop.
         public static void Quit()
@@ -206,22 +193,12 @@ namespace UnityEngine
     {
         readonly string content;
 
-        public TextAsset() : this("")
-        {
-        }
-
         public TextAsset(string text)
         {
             content = text ?? "";
         }
 
         public string text { get { return content; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
-
-        public override string ToString()
-        {
-            return content;
-        }
     }
 
     public class Sprite : Object
@@ -254,11 +231,6 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             return Convert(Load(path), systemTypeInstance);
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
         }
 
         // Assets directly in the folder, sorted by path. A path that names one image gives that sprite.
@@ -366,24 +338,21 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began, Moved, Stationary, Ended, Canceled
+        Began
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl,
-        Mouse0, Mouse1, Mouse2
+        A, D,
+        RightArrow, LeftArrow,
+        Mouse0
     }
 
     // What the host delivered for the current frame; cleared when the frame ends (the mouse position stays).
@@ -394,13 +363,7 @@ namespace UnityEngine
         static Vector3 mouse;
 
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static int touchCount { get { return touchList.Count; } }
         public static Vector3 mousePosition { get { return mouse; } }
-
-        public static Touch GetTouch(int index)
-        {
-            return touchList[index];
-        }
 
         public static bool GetMouseButtonDown(int button)
         {
@@ -482,17 +445,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string header)
-        {
-            this.header = header;
-        }
-    }
-
     // AddComponent of a class marked with it first adds the named components the object lacks.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -507,24 +459,11 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     // Sound is not played here: these calls have nothing to output to.
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
-        public bool isPlaying { get { return false; } }
-
-        public void Play()
-        {
-        }
-
-        public void Stop()
-        {
-        }
-
         public void PlayOneShot(AudioClip clip)
         {
         }

@@ -24,11 +24,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -50,11 +45,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public override bool Equals(object other)
         {
             return (other == null || other is Object) && this == (Object)other;
@@ -67,22 +57,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return Copy(original, null, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Copy(original, parent, false, false, Vector3.zero, Quaternion.identity);
+            return Copy(original, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Copy(original, null, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Copy(original, parent, false, true, position, rotation);
+            return Copy(original, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -90,32 +70,17 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
         // Destroys at the end of the current frame (or of the next one when called between frames).
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (!IsNull(obj))
             {
-                Host.ScheduleDestroy(obj, t);
+                Host.ScheduleDestroy(obj);
             }
         }
 
@@ -140,10 +105,6 @@ namespace UnityEngine
             else if (obj is Component && ((Component)obj).gameObject != null)
             {
                 ((Component)obj).gameObject.RemoveComponent((Component)obj);
-            }
-            else
-            {
-                obj.destroyed = true;
             }
         }
 
@@ -188,7 +149,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        static Object Copy(Object original, Transform parent, bool worldSpace, bool place, Vector3 position, Quaternion rotation)
+        static Object Copy(Object original, bool place, Vector3 position, Quaternion rotation)
         {
             if (IsNull(original))
             {
@@ -199,24 +160,14 @@ namespace UnityEngine
             {
                 source = ((Component)original).gameObject;
             }
-            if (source == null)
-            {
-                Object plain = (Object)original.MemberwiseClone();
-                plain.destroyed = false;
-                return plain;
-            }
 
-            // A prefab template is built again by its function; anything else is copied field by field.
+            // A prefab template is built again by its function.
             GameObject copy;
             Host.BeginDeferred();
             try
             {
-                copy = source.prefabBuild != null ? source.prefabBuild() : CopyTree(source);
+                copy = source.prefabBuild();
                 copy.name = source.name + "(Clone)";
-                if (parent != null)
-                {
-                    copy.transform.SetParent(parent, worldSpace);
-                }
                 if (place)
                 {
                     copy.transform.position = position;
@@ -235,68 +186,6 @@ namespace UnityEngine
             Type type = original.GetType();
             int rank = source.components.TakeWhile(c => !ReferenceEquals(c, original)).Count(c => c.GetType() == type);
             return copy.components.Where(c => c.GetType() == type).ElementAtOrDefault(rank);
-        }
-
-        static GameObject CopyTree(GameObject top)
-        {
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            List<Component> copies = new List<Component>();
-            GameObject copy = CopyNode(top, map, copies);
-            foreach (Component c in copies)
-            {
-                // Fields that point into the copied tree point to the copy instead.
-                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                {
-                    foreach (FieldInfo f in t.GetFields(Declared))
-                    {
-                        Object value = f.GetValue(c) as Object;
-                        Object mapped;
-                        if (value != null && map.TryGetValue(value, out mapped))
-                        {
-                            f.SetValue(c, mapped);
-                        }
-                    }
-                }
-                c.AfterCopy();
-            }
-            foreach (Component c in copies)
-            {
-                if (c is MonoBehaviour)
-                {
-                    Host.Refresh((MonoBehaviour)c);
-                }
-            }
-            return copy;
-        }
-
-        static GameObject CopyNode(GameObject source, Dictionary<Object, Object> map, List<Component> copies)
-        {
-            GameObject copy = new GameObject(source.name);
-            copy.tag = source.tag;
-            copy.layer = source.layer;
-            copy.SetActive(source.activeSelf);
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
-            map[source] = copy;
-            map[source.transform] = copy.transform;
-            foreach (Component c in source.components)
-            {
-                if (c is Transform)
-                {
-                    continue;
-                }
-                Component k = (Component)c.MemberwiseClone();
-                k.ResetCopy();
-                copy.Attach(k);
-                map[c] = k;
-                copies.Add(k);
-            }
-            foreach (Transform child in source.transform)
-            {
-                CopyNode(child.gameObject, map, copies).transform.SetParent(copy.transform, false);
-            }
-            return copy;
         }
     }
 
@@ -323,9 +212,7 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return ownTransform; } }
-        public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -475,17 +362,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        // Clears what a field-by-field copy must not share with its original.
-        internal virtual void ResetCopy()
-        {
-            destroyed = false;
-        }
-
-        // Called on a copy made by Instantiate once its fields point into the new tree.
-        internal virtual void AfterCopy()
-        {
-        }
     }
 
     public class Behaviour : Component
@@ -505,11 +381,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && owner != null && owner.activeInHierarchy; }
-        }
-
         internal virtual void EnabledChanged()
         {
         }
@@ -523,27 +394,11 @@ namespace UnityEngine
         internal bool started;
         internal bool enableSent;
 
-        internal override void ResetCopy()
-        {
-            base.ResetCopy();
-            awoken = false;
-            started = false;
-            enableSent = false;
-        }
-
-        // Stops its coroutines and sends OnDisable and OnDestroy as they are due.
+        // Stops its coroutines.
         internal void Retire()
         {
             Host.StopCoroutines(this);
-            if (enableSent)
-            {
-                enableSent = false;
-                Send("OnDisable");
-            }
-            if (awoken)
-            {
-                Send("OnDestroy");
-            }
+            enableSent = false;
         }
 
         internal override void EnabledChanged()
@@ -552,15 +407,14 @@ namespace UnityEngine
             {
                 Host.Refresh(this);
             }
-            else if (enableSent)
+            else
             {
                 enableSent = false;
-                Send("OnDisable");
             }
         }
 
         // Calls the message method of that name (any access level, declared here or in a base class),
-        // if there is one; a message that returns IEnumerator runs as a coroutine.
+        // if there is one.
         internal void Send(string message, params object[] args)
         {
             MethodInfo method = FindMessage(GetType(), message, args.Length);
@@ -569,11 +423,7 @@ namespace UnityEngine
                 return;
             }
             object[] pass = method.GetParameters().Length == 0 ? null : args;
-            object result = method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, pass, null);
-            if (result is IEnumerator)
-            {
-                StartCoroutine((IEnumerator)result);
-            }
+            method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, pass, null);
         }
 
         static MethodInfo FindMessage(Type type, string message, int argCount)
@@ -623,19 +473,6 @@ namespace UnityEngine
             }
             return Host.StartRoutine(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopCoroutines(this);
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -649,7 +486,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
 
         // Parents move their children; rotation and scale do not affect positions here.
         public Vector3 position
@@ -664,21 +500,10 @@ namespace UnityEngine
             set { localRotation = ownParent == null ? value : Quaternion.Inverse(ownParent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Transform parent
         {
             get { return ownParent; }
-            set { SetParent(value, true); }
         }
-
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
         {
@@ -768,7 +593,6 @@ namespace UnityEngine
         int wakeFrame;
         double wakeTime;
         bool atEndOfFrame;
-        Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -782,17 +606,12 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (waitFor != null)
-            {
-                return waitFor.done;
-            }
             return atEndOfFrame == endOfFrame && Time.frames >= wakeFrame && Time.now >= wakeTime - 1e-6;
         }
 
         // Runs the routine up to its next yield and notes what it waits for.
         internal void Step()
         {
-            waitFor = null;
             atEndOfFrame = false;
             wakeTime = double.NegativeInfinity;
             bool more;
@@ -820,14 +639,6 @@ namespace UnityEngine
             {
                 atEndOfFrame = true;
                 wakeFrame = Host.EndOfFrame;
-            }
-            else if (current is Coroutine)
-            {
-                waitFor = (Coroutine)current;
-            }
-            else if (current is IEnumerator)
-            {
-                waitFor = Host.StartRoutine(owner, (IEnumerator)current);
             }
         }
     }
