@@ -55,7 +55,6 @@ public class HeroTests : SceneTest
         Assert.True(Price(20, hero.LevelUp + 1) > 5000);
         Assert.Equal(Price(20, hero.LevelUp), hero.CostFinal);
 
-        Common.m_Buy = TYPE_BUY.BuyMax;
         ResourceManager.Instance.UpdateResourceValue(1, -5000);
         hero.CalCost();
         Assert.Equal(1, hero.LevelUp);
