@@ -74,6 +74,7 @@ public class GameScene
         canvas = Node("Canvas", null).transform;
         TopNotifi notifi = Add<TopNotifi>("TopNotifi", canvas);
         notifi.lbContent = Label("lbNotifi", notifi.transform);
+        notifi.lbContent.gameObject.AddComponent<EffectTimeLife>().TimeLife = 2;
         LoadSceneObj loading = Add<LoadSceneObj>("LoadSceneObj", canvas);
         loading.Cover = Node("Cover", loading.transform);
         Label("lbLoading", loading.Cover.transform).text = "Loading";
@@ -103,6 +104,7 @@ public class GameScene
         ui.Canvas = canvas;
         ui.BossEf = Node("BossEf", ui.transform);
         Label("lbBossEf", ui.BossEf.transform).text = "Boss!";
+        ui.BossEf.AddComponent<EffectTimeLife>().TimeLife = 2;
         ui.BossEf.SetActive(false);
         ui.PanelQuest = BuildQuestPanel(canvas);
         BuildEquipPanels(canvas);
@@ -415,6 +417,9 @@ public class GameScene
         {
             UpBuffAnimation up = Add<UpBuffAnimation>("UpBuff");
             up.lbContent = Label("lbUpBuff", up.transform);
+            EffectTimeLife life = up.gameObject.AddComponent<EffectTimeLife>();
+            life.TimeLife = 1.5f;
+            life.IsDestroy = true;
             return up.gameObject;
         });
         Host.RegisterPrefab("ItemBuff", delegate

@@ -2,14 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// Gives the skeleton attachment names for the look of a hero item (an mst_EquipHero id). An id
-/// of -1, or one that is not an item of that kind, gives the hero's own look (id 0).
+/// of -1 gives the hero's own look (id 0).
 /// </summary>
 public class EquipImageManager : MonoBehaviour
 {
     public static EquipImageManager Instance { get { return instance; } set { } }
     static EquipImageManager instance = null;
-
-    EquipHeroDataCsv[] equipCsvData;
 
     private void Awake()
     {
@@ -17,7 +15,6 @@ public class EquipImageManager : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(gameObject);
-            LoadCsv();
         }
         else
         {
@@ -25,35 +22,17 @@ public class EquipImageManager : MonoBehaviour
         }
     }
 
-    void LoadCsv()
-    {
-        TextAsset txt = Resources.Load("CSV/mst_EquipHero") as TextAsset;
-        string[] lines = txt.text.Split('\n');
-        equipCsvData = new EquipHeroDataCsv[lines.Length - 1];
-        for (int i = 1; i < lines.Length; i++)
-        {
-            equipCsvData[i - 1] = new EquipHeroDataCsv(lines[i].Split(','));
-        }
-    }
-
     /// <summary>
-    /// The id itself when it is an item of that type, else 0 (the default look).
+    /// The id itself, or 0 (the default look) for -1.
     /// </summary>
-    int GetLookId(int id, EQUIPMENT_HERO_TYPE type)
+    int GetLookId(int id)
     {
-        for (int i = 0; i < equipCsvData.Length; i++)
-        {
-            if (equipCsvData[i].Id == id && equipCsvData[i].EquipType == (int)type)
-            {
-                return id;
-            }
-        }
-        return 0;
+        return id < 0 ? 0 : id;
     }
 
     public string GetWeapon(int id)
     {
-        return string.Format("weapon_{0}", GetLookId(id, EQUIPMENT_HERO_TYPE.WEAPON));
+        return string.Format("weapon_{0}", GetLookId(id));
     }
 
     /// <summary>
@@ -61,7 +40,7 @@ public class EquipImageManager : MonoBehaviour
     /// </summary>
     public string[] GetBody(int id)
     {
-        int look = GetLookId(id, EQUIPMENT_HERO_TYPE.BODY);
+        int look = GetLookId(id);
         return new string[]
         {
             string.Format("upperbody_{0}", look),
@@ -77,7 +56,7 @@ public class EquipImageManager : MonoBehaviour
     /// </summary>
     public string[] GetHead(int id)
     {
-        int look = GetLookId(id, EQUIPMENT_HERO_TYPE.HEAD);
+        int look = GetLookId(id);
         return new string[]
         {
             string.Format("fronthat_{0}", look),

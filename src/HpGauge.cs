@@ -24,8 +24,7 @@ public class HpGauge : MonoBehaviour
 
     public void SetHp(double current, double max)
     {
-        // An empty max would divide by zero, so the bar is drawn empty instead.
-        imgHp.fillAmount = max > 0 ? (float)(current / max) : 0;
+        imgHp.fillAmount = (float)(current / max);
         lbHp.text = Carry.Convert(current);
     }
 

@@ -2,13 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Short notice at the top of the screen, hidden again after 2 seconds.
+/// Short notice at the top of the screen; the label's EffectTimeLife hides it again.
 /// </summary>
 public class TopNotifi : MonoBehaviour
 {
     public Text lbContent;
-
-    float timeShow;
 
     public static TopNotifi Instance { get { return instance; } set { } }
     static TopNotifi instance = null;
@@ -26,23 +24,11 @@ public class TopNotifi : MonoBehaviour
         }
     }
 
-    void Update()
-    {
-        // Only this object's label is hidden, so Update keeps running for the next notice.
-        if (lbContent.gameObject.activeSelf)
-        {
-            timeShow -= Time.deltaTime;
-            if (timeShow <= 0)
-            {
-                lbContent.gameObject.SetActive(false);
-            }
-        }
-    }
-
     public void OnShow(string text)
     {
         lbContent.text = text;
-        timeShow = 2;
+        // Shown anew, so its time starts again.
+        lbContent.gameObject.SetActive(false);
         lbContent.gameObject.SetActive(true);
     }
 }

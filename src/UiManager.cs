@@ -10,8 +10,6 @@ public class UiManager : MonoBehaviour
     public GameObject BossEf;
     public GameObject PanelQuest;
 
-    float timeBossEf;
-
     public static UiManager Instance { get { return instance; } set { } }
     static UiManager instance = null;
 
@@ -28,24 +26,11 @@ public class UiManager : MonoBehaviour
         }
     }
 
-    void Update()
-    {
-        if (BossEf.activeSelf)
-        {
-            timeBossEf -= Time.deltaTime;
-            if (timeBossEf <= 0)
-            {
-                BossEf.SetActive(false);
-            }
-        }
-    }
-
     /// <summary>
-    /// The boss warning stays 2 seconds; a new boss restarts the time.
+    /// The boss warning's EffectTimeLife hides it again.
     /// </summary>
     public void ShowBossEf()
     {
-        timeBossEf = 2;
         BossEf.SetActive(true);
     }
 
