@@ -16,6 +16,8 @@ public class Hero : MonoBehaviour, IListener
 
     HeroData heroData;
     string KeyLv = "HeroLv";
+    // What the hero level buffs reached add to effect 301.
+    double buffAdded;
 
     bool isClone;
     float cloneRate;
@@ -29,7 +31,7 @@ public class Hero : MonoBehaviour, IListener
             heroData = new HeroData();
             LoadLv();
             // Level buffs reached in an earlier game are applied again.
-            ApplyHeroBuff(0, heroData.Lv);
+            ApplyHeroBuff();
             CalData();
         }
         else
@@ -72,24 +74,17 @@ public class Hero : MonoBehaviour, IListener
     }
 
     /// <summary>
-    /// Each hero level buff with from &lt; ConditionLv &lt;= to multiplies effect 301 by its
-    /// EffectBase. Returns true when one was applied.
+    /// Effect 301 is (1 + what skill 4, equipment and personal buffs add) times the product of
+    /// the hero level buffs reached, in whatever order they came: the part the level buffs add
+    /// (buffAdded) is worked out again from the rest.
     /// </summary>
-    bool ApplyHeroBuff(int from, int to)
+    void ApplyHeroBuff()
     {
-        bool applied = false;
-        List<BuffData> buffs = BuffManager.Instance.GetBuffs(0, 1);
-        for (int i = 0; i < buffs.Count; i++)
-        {
-            BuffData buff = buffs[i];
-            if (buff.ConditionLv > from && buff.ConditionLv <= to)
-            {
-                EffectData ef = EffectManager.Instance.GetEffectData(301, 0);
-                EffectManager.Instance.UpdateEffect(301, 0, (float)(ef.EffectValue * (buff.EffectBase - 1)));
-                applied = true;
-            }
-        }
-        return applied;
+        EffectData ef = EffectManager.Instance.GetEffectData(301, 0);
+        double rest = ef.EffectValue - buffAdded;
+        double rate = BuffManager.Instance.GetValueUpHeroBuff(0, heroData.Lv);
+        ef.EffectValue = rest * rate;
+        buffAdded = rest * (rate - 1);
     }
 
     void CalData()
@@ -131,7 +126,8 @@ public class Hero : MonoBehaviour, IListener
         int oldLv = heroData.Lv;
         heroData.Lv += heroData.LevelUp;
         SaveLv();
-        bool buffUp = ApplyHeroBuff(oldLv, heroData.Lv);
+        bool buffUp = BuffManager.Instance.GetValueUpHeroBuff(oldLv, heroData.Lv) != 1;
+        ApplyHeroBuff();
         CalData();
         StatsManager.Instance.UpdateHeroData(heroData);
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_HERO_DATA, this);
@@ -202,6 +198,7 @@ public class Hero : MonoBehaviour, IListener
         switch (Event_Type)
         {
             case EVENT_TYPE.UPDATE_EFFECT:
+                ApplyHeroBuff();
                 CalData();
                 EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_HERO_DATA, this);
                 break;

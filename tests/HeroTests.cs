@@ -25,6 +25,10 @@ public class HeroTests : SceneTest
         Assert.Equal("12", Screen("Canvas/HeroPanel/lbLv"));
         Assert.Equal("24", Screen("Canvas/HeroPanel/lbDmg"));
         Assert.Equal("X2 DPS", Screen("Canvas/HeroPanel/imgFrame/UpBuff(Clone)/lbUpBuff"));
+        // What effect 301 gains after a level buff is reached is doubled too: 12 x 1.5 x 2.
+        EffectManager.Instance.UpdateEffect(301, 0, 0.5f);
+        EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, null);
+        Assert.Equal("36", Screen("Canvas/HeroPanel/lbDmg"));
 
         Press("buymax");
         Assert.True(hero.CostFinal <= Gold);
@@ -123,8 +127,10 @@ public class HeroTests : SceneTest
         string tap = Screen("Canvas/TapDmg/lbTapDmg");
         Press("cast4");
         Assert.NotEqual(tap, Screen("Canvas/TapDmg/lbTapDmg"));
+        Press("lvup");
         Press("stop4");
-        Assert.Equal(tap, Screen("Canvas/TapDmg/lbTapDmg"));
+        // Five x2 level buffs at level 201, and nothing of skill 4 left.
+        Assert.Equal(32, EffectManager.Instance.GetEffectData(301, 0).EffectValue, 5);
 
         float crit = Hero.Instance.GetHeroData().CritRateFinal;
         Press("cast2");

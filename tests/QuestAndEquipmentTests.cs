@@ -41,6 +41,9 @@ public class QuestAndEquipmentTests : SceneTest
     [Fact]
     public void HeroEquipmentDropsIsClaimedWornAndKept()
     {
+        AddGold(1e6);
+        Press("buy10");
+        Press("lvup");
         Scene.Stage.Upstage(10);
         for (int i = 0; i < 11; i++)
         {
@@ -66,7 +69,9 @@ public class QuestAndEquipmentTests : SceneTest
         double before = effect.EffectValue;
         Press("wear");
         Assert.True(item.IsEquip);
-        Assert.Equal(before + item.EffectFinal, effect.EffectValue, 5);
+        Assert.True(effect.EffectValue > before);
+        double worn = effect.EffectValue;
+        string tapDamage = Screen("Canvas/TapDmg/lbTapDmg");
         string[] look = { Hero.Instance.m_HeroSpine.GetWeapon(), Hero.Instance.m_HeroSpine.GetBody()[0], Hero.Instance.m_HeroSpine.GetHead()[0] };
         string[] defaults = { EquipImageManager.Instance.GetWeapon(-1), EquipImageManager.Instance.GetBody(-1)[0], EquipImageManager.Instance.GetHead(-1)[0] };
         Assert.NotEqual(defaults[item.EquipType - 1], look[item.EquipType - 1]);
@@ -74,7 +79,8 @@ public class QuestAndEquipmentTests : SceneTest
         Restart();
         EquipHeroData kept = EquipHeroManager.Instance.GetItemEquipped(item.EquipType);
         Assert.Equal(item.Id, kept.Id);
-        Assert.Equal(before + item.EffectFinal, EffectManager.Instance.GetEffectData(item.EffectType, 0).EffectValue, 5);
+        Assert.Equal(worn, EffectManager.Instance.GetEffectData(item.EffectType, 0).EffectValue, 5);
+        Assert.Equal(tapDamage, Screen("Canvas/TapDmg/lbTapDmg"));
     }
 
     [Fact]
