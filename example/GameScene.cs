@@ -21,7 +21,6 @@ public class GameScene
     public List<ItemCharacter> Helpers = new List<ItemCharacter>();
     public List<SkillItem> Skills = new List<SkillItem>();
     public QuestButton QuestButton;
-    public QuestItem[] Quests;
     public EquipHeroUI EquipUI;
     public RecoveryMana Mana;
     public DebugScripts Debugs;
@@ -106,7 +105,7 @@ public class GameScene
         Label("lbBossEf", ui.BossEf.transform).text = "Boss!";
         ui.BossEf.AddComponent<EffectTimeLife>().TimeLife = 2;
         ui.BossEf.SetActive(false);
-        ui.PanelQuest = BuildQuestPanel(canvas);
+        BuildQuestButton(canvas);
         BuildEquipPanels(canvas);
         BuildMana(canvas);
         BuildDebug(canvas);
@@ -291,30 +290,13 @@ public class GameScene
         }
     }
 
-    GameObject BuildQuestPanel(Transform canvas)
+    void BuildQuestButton(Transform canvas)
     {
         QuestButton button = Add<QuestButton>("QuestButton", canvas);
         QuestButton = button;
         button.bt = button.gameObject.AddComponent<MyButtonEvent>();
         button.animation = Node("Badge", button.transform);
         Press("quest", button.bt);
-
-        QuestUI panel = Add<QuestUI>("QuestPanel", canvas);
-        Quests = new QuestItem[3];
-        for (int i = 0; i < Quests.Length; i++)
-        {
-            QuestItem item = Add<QuestItem>("Quest" + (i + 1), panel.transform);
-            item.lbName = Label("lbName", item.transform);
-            item.lbValue = Label("lbValue", item.transform);
-            item.BtGet = Button("BtGet", item.transform);
-            item.lbValueGet = Label("lbValueGet", item.BtGet.transform);
-            Quests[i] = item;
-            Buttons["claim" + (i + 1)] = item.GetValue;
-        }
-        panel.items = Quests;
-        panel.gameObject.SetActive(false);
-        Buttons["closequest"] = delegate { panel.gameObject.SetActive(false); };
-        return panel.gameObject;
     }
 
     void BuildEquipPanels(Transform canvas)
@@ -458,6 +440,21 @@ public class GameScene
             popup.lbOk = Label("lbOk", popup.BtOk.transform);
             return popup.gameObject;
         });
+        Host.RegisterPrefab("Popup/PopupQuest", delegate
+        {
+            QuestUI popup = Add<QuestUI>("PopupQuest");
+            popup.items = new QuestItem[3];
+            for (int i = 0; i < popup.items.Length; i++)
+            {
+                QuestItem item = Add<QuestItem>("Quest" + (i + 1), popup.transform);
+                item.lbName = Label("lbName", item.transform);
+                item.lbValue = Label("lbValue", item.transform);
+                item.BtGet = Button("BtGet", item.transform);
+                item.lbValueGet = Label("lbValueGet", item.BtGet.transform);
+                popup.items[i] = item;
+            }
+            return popup.gameObject;
+        });
         Host.RegisterPrefab("Popup/PopupGetNewItem", delegate
         {
             PopupGetNewItem popup = Add<PopupGetNewItem>("PopupGetNewItem");
@@ -547,7 +544,8 @@ public class GameScene
 
     /// <summary>
     /// Presses a button of the scene, or of what is open now: the top popup's ok / close, the
-    /// equipment detail's wear / sell, row N of the equipment tab shown (itemN), helper piece N (pieceN).
+    /// equipment detail's wear / sell, the quest popup's claimN / closequest, row N of the equipment
+    /// tab shown (itemN), helper piece N (pieceN).
     /// </summary>
     public bool Press(string name)
     {
@@ -560,6 +558,7 @@ public class GameScene
         Popup[] popups = UnityEngine.Object.FindObjectsOfType<Popup>();
         PopupGetNewItem[] items = UnityEngine.Object.FindObjectsOfType<PopupGetNewItem>();
         DetailEquipHero[] details = UnityEngine.Object.FindObjectsOfType<DetailEquipHero>();
+        QuestUI[] quests = UnityEngine.Object.FindObjectsOfType<QuestUI>();
         if (name == "ok" && popups.Length > 0)
         {
             popups[popups.Length - 1].OnOk();
@@ -580,6 +579,19 @@ public class GameScene
         {
             MyButton button = name == "wear" ? details[0].BtEquip : details[0].BtSell;
             button.GetComponent<MyButtonEvent>().OnPointerClick(new PointerEventData(EventSystem.current));
+        }
+        else if (name == "closequest" && quests.Length > 0)
+        {
+            UnityEngine.Object.Destroy(quests[0].gameObject);
+        }
+        else if (name.StartsWith("claim") && quests.Length > 0)
+        {
+            int n;
+            if (!int.TryParse(name.Substring(5), out n) || n < 1 || n > quests[0].items.Length)
+            {
+                return false;
+            }
+            quests[0].items[n - 1].GetValue();
         }
         else if (name.StartsWith("item"))
         {

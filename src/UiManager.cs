@@ -8,7 +8,6 @@ public class UiManager : MonoBehaviour
 {
     public Transform Canvas;
     public GameObject BossEf;
-    public GameObject PanelQuest;
 
     public static UiManager Instance { get { return instance; } set { } }
     static UiManager instance = null;
@@ -42,9 +41,13 @@ public class UiManager : MonoBehaviour
         });
     }
 
+    /// <summary>
+    /// A new popup each time, so its rows show the quests as they are now.
+    /// </summary>
     public void ShowPopupQuest()
     {
-        PanelQuest.SetActive(true);
+        QuestUI popup = Instantiate(Resources.Load("Popup/PopupQuest", typeof(QuestUI))) as QuestUI;
+        popup.transform.SetParent(Canvas, false);
     }
 
     public void ShowPopupHeroDetail(HeroData data)

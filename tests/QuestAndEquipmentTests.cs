@@ -21,12 +21,17 @@ public class QuestAndEquipmentTests : SceneTest
         Assert.True(button.activeSelf);
 
         QuestData quest = QuestManager.Instance.GetQuest()[0];
+        string done = Carry.Convert(quest.ConditionFinal) + "/" + Carry.Convert(quest.ConditionFinal);
         Assert.False(button.GetComponent<QuestButton>().animation.activeSelf);
+        Press("quest");
+        Assert.NotEqual(done, Screen("Canvas/PopupQuest(Clone)/Quest1/lbValue"));
+        Press("closequest");
+        Assert.Null(Screen("Canvas/PopupQuest(Clone)/Quest1/lbValue"));
         QuestManager.Instance.UpdateQuestValue((QUEST_TYPE)quest.ConditionType, quest.ConditionFinal);
         Assert.True(button.GetComponent<QuestButton>().animation.activeSelf);
 
         Press("quest");
-        Assert.Equal(Carry.Convert(quest.ConditionFinal) + "/" + Carry.Convert(quest.ConditionFinal), Screen("Canvas/QuestPanel/Quest1/lbValue"));
+        Assert.Equal(done, Screen("Canvas/PopupQuest(Clone)/Quest1/lbValue"));
         double reward = quest.EffectFinal;
         Host.Run(8);
         double gold = Gold;
@@ -35,7 +40,7 @@ public class QuestAndEquipmentTests : SceneTest
         Assert.Equal(gold + reward, Gold);
         QuestData next = QuestManager.Instance.GetQuest()[0];
         Assert.NotEqual(quest.Id, next.Id);
-        Assert.Equal("0/" + Carry.Convert(next.ConditionFinal), Screen("Canvas/QuestPanel/Quest1/lbValue"));
+        Assert.Equal("0/" + Carry.Convert(next.ConditionFinal), Screen("Canvas/PopupQuest(Clone)/Quest1/lbValue"));
     }
 
     [Fact]
