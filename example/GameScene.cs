@@ -16,6 +16,8 @@ public class GameScene
     public static readonly Vector2 MobPosition = new Vector2(1.5f, 0f);
 
     public Dictionary<string, Action> Buttons = new Dictionary<string, Action>();
+    // The object of each button pressed through it: a click reaches it only while it is shown.
+    Dictionary<string, GameObject> targets = new Dictionary<string, GameObject>();
     public StageManager Stage;
     public ItemHero HeroItem;
     public List<ItemCharacter> Helpers = new List<ItemCharacter>();
@@ -550,7 +552,8 @@ public class GameScene
     public bool Press(string name)
     {
         Action action;
-        if (Buttons.TryGetValue(name, out action))
+        GameObject target;
+        if (Buttons.TryGetValue(name, out action) && (!targets.TryGetValue(name, out target) || target.activeInHierarchy))
         {
             action();
             return true;
@@ -559,7 +562,7 @@ public class GameScene
         PopupGetNewItem[] items = UnityEngine.Object.FindObjectsOfType<PopupGetNewItem>();
         DetailEquipHero[] details = UnityEngine.Object.FindObjectsOfType<DetailEquipHero>();
         QuestUI[] quests = UnityEngine.Object.FindObjectsOfType<QuestUI>();
-        if (name == "ok" && popups.Length > 0)
+        if (name == "ok" && popups.Length > 0 && popups[popups.Length - 1].BtOk.activeInHierarchy)
         {
             popups[popups.Length - 1].OnOk();
         }
@@ -578,6 +581,10 @@ public class GameScene
         else if ((name == "wear" || name == "sell") && details.Length > 0)
         {
             MyButton button = name == "wear" ? details[0].BtEquip : details[0].BtSell;
+            if (!button.gameObject.activeInHierarchy)
+            {
+                return false;
+            }
             button.GetComponent<MyButtonEvent>().OnPointerClick(new PointerEventData(EventSystem.current));
         }
         else if (name == "closequest" && quests.Length > 0)
@@ -625,6 +632,7 @@ public class GameScene
     void Press(string name, MyButtonEvent button)
     {
         Buttons[name] = delegate { button.OnPointerClick(new PointerEventData(EventSystem.current)); };
+        targets[name] = button.gameObject;
     }
 
     static T Add<T>(string name, Transform parent = null) where T : Component

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Starts the game on the engine stand-in: builds the scene, runs its frames and reads commands, one
-/// a line, typed or piped: tap [n], wait &lt;seconds&gt;, click &lt;name&gt;, show, log, scene &lt;name&gt;, key &lt;name&gt;,
-/// fire &lt;x&gt; &lt;y&gt;, quit.
+/// a line, typed or piped: tap [n], touch &lt;x&gt; &lt;y&gt;, wait &lt;seconds&gt;, click &lt;name&gt;, show, log,
+/// scene &lt;name&gt;, key &lt;name&gt;, fire &lt;x&gt; &lt;y&gt;, quit.
 /// </summary>
 public static class Program
 {
@@ -19,7 +19,7 @@ public static class Program
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         game = GameScene.Load();
         Host.Run(1f);
-        Console.WriteLine("tap [n] | wait <seconds> | click <name> | show | log | scene game|test|bullet|benchmark | key <KeyCode> | fire <x> <y> | quit");
+        Console.WriteLine("tap [n] | touch <x> <y> | wait <seconds> | click <name> | show | log | scene game|test|bullet|benchmark | key <KeyCode> | fire <x> <y> | quit");
         Console.WriteLine("buttons: " + string.Join(" ", game.Buttons.Keys));
         string line;
         while ((line = Console.ReadLine()) != null && Run(line.Trim()))
@@ -47,6 +47,10 @@ public static class Program
                     Host.Touch(GameScene.MobPosition);
                     Host.Run(0.07f);
                 }
+                break;
+            case "touch":
+                Host.Touch(new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)));
+                Host.Run(0.07f);
                 break;
             case "wait":
                 Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
@@ -114,6 +118,13 @@ public static class Program
         foreach (ProjectileScript shot in UnityEngine.Object.FindObjectsOfType<ProjectileScript>())
         {
             labels.Add(Path(shot.transform) + ": " + shot.transform.position.x + "," + shot.transform.position.y);
+        }
+        foreach (CoinDrop coin in UnityEngine.Object.FindObjectsOfType<CoinDrop>())
+        {
+            if (coin.rigidbody.velocity == Vector2.zero)
+            {
+                labels.Add(Path(coin.transform) + ": " + coin.transform.position.x + "," + coin.transform.position.y);
+            }
         }
         return labels;
     }

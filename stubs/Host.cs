@@ -38,8 +38,7 @@ namespace UnityEngine
                 string path = persistentDataPath;
                 if (path == null)
                 {
-                    string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                    path = Path.Combine(root.Length > 0 ? root : Path.GetTempPath(), "TapRpg");
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "TapRpg");
                 }
                 Directory.CreateDirectory(path);
                 return path;

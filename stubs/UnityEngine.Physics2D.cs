@@ -12,6 +12,7 @@ namespace UnityEngine
 
         public float mass { get; set; } = 1;
         public float gravityScale { get; } = 1;
+        public Vector2 velocity { get { return currentVelocity; } }
 
         // A force acts for one physics step of 0.02 s.
         public void AddForce(Vector2 force)

@@ -50,8 +50,8 @@ public class BattleTests : SceneTest
     {
         double gold = Scene.Stage.GetMobGoldNormal;
         KillMob();
-        CoinDrop coin = Object.FindObjectsOfType<CoinDrop>()[0];
-        Host.Touch(coin.transform.position);
+        string coin = Program.Labels().Find(label => label.StartsWith("Coin(Clone): "));
+        Program.Run("touch " + coin.Substring(13).Replace(',', ' '));
         Host.Run(3);
 
         Assert.Equal(gold, Gold);

@@ -80,6 +80,8 @@ public class QuestAndEquipmentTests : SceneTest
         string[] look = { Hero.Instance.m_HeroSpine.GetWeapon(), Hero.Instance.m_HeroSpine.GetBody()[0], Hero.Instance.m_HeroSpine.GetHead()[0] };
         string[] defaults = { EquipImageManager.Instance.GetWeapon(-1), EquipImageManager.Instance.GetBody(-1)[0], EquipImageManager.Instance.GetHead(-1)[0] };
         Assert.NotEqual(defaults[item.EquipType - 1], look[item.EquipType - 1]);
+        Press("item1");
+        Assert.False(Scene.Press("sell"));
 
         Restart();
         EquipHeroData kept = EquipHeroManager.Instance.GetItemEquipped(item.EquipType);
