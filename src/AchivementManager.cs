@@ -91,16 +91,11 @@ public class AchivementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// isMax keeps the highest value seen, otherwise value is added. Types with no row are
-    /// ignored.
+    /// isMax keeps the highest value seen, otherwise value is added.
     /// </summary>
     public void UpdateAchive(ACHI_TYPE type, double value, bool isMax)
     {
         MyAchivement achi = GetAchivement(type);
-        if (achi == null)
-        {
-            return;
-        }
         if (isMax)
         {
             if (achi.CurrentValue < value)

@@ -143,21 +143,16 @@ public class CharacterData
     /// </summary>
     private double CalAtkFinal(int level)
     {
-        double atk = AtkBase * level * BuffManager.Instance.GetValueUp(this, 0, level) * Effect401.EffectValue * Effect403.EffectValue;
-        // Effects are added as floats (0.1f is 0.100000001...); the small relative cut keeps that
-        // noise from rounding 44.00000006 up to 45.
-        return Common.RoundUp(atk * (1 - 1e-6));
+        return Common.RoundUp(AtkBase * level * BuffManager.Instance.GetValueUp(this, 0, level) * Effect401.EffectValue * Effect403.EffectValue);
     }
 
     /// <summary>
     /// Price of num levels from level: CostBase*(1.062^(level+num) - 1.062^level)/0.062, rounded
-    /// up. Example: CostBase 50, level 0, one level gives 50.
+    /// up. Example: CostBase 50, level 0, one level gives 51 (50.00000000000004 rounded up).
     /// </summary>
     private double CalCostLv(int level, int num)
     {
-        double cost = CostBase * (Math.Pow(1.062, level + num) - Math.Pow(1.062, level)) / 0.062;
-        // The tiny relative cut keeps rounding noise from adding a whole coin.
-        return Common.RoundUp(cost * (1 - 1e-9));
+        return Common.RoundUp(CostBase * (Math.Pow(1.062, level + num) - Math.Pow(1.062, level)) / 0.062);
     }
 
     /// <summary>
@@ -165,18 +160,10 @@ public class CharacterData
     /// </summary>
     private int CalMaxLevel(double gold)
     {
-        // Inverts the price: the highest level L with CostBase*(1.062^L - 1.062^Lv)/0.062 <= gold.
+        // Inverts the price: the highest level L with CostBase*(1.062^L - 1.062^Lv)/0.062 <= gold,
+        // the log rounded down.
         double log = Math.Log(gold * 0.062 / CostBase + Math.Pow(1.062, Lv)) / Math.Log(1.062);
         int num = (int)Common.RoundDown(log) - Lv;
-        // The logarithm may land one level off either way.
-        while (num > 1 && CalCostLv(Lv, num) > gold)
-        {
-            num--;
-        }
-        while (CalCostLv(Lv, num + 1) <= gold)
-        {
-            num++;
-        }
         if (num < 1)
         {
             num = 1;

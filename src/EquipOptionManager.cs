@@ -111,7 +111,7 @@ public class EquipOptionManager : MonoBehaviour
             free.Add(i);
         }
         List<EquipOption> lst = new List<EquipOption>();
-        for (int n = 0; n < equip.Rank - 1 && free.Count > 0; n++)
+        for (int n = 0; n < equip.Rank - 1; n++)
         {
             int index = Random.Range(0, free.Count);
             EquipOption row = optionCsv[free[index]];

@@ -37,17 +37,8 @@ public class PosManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// An unknown id is logged and gives the origin.
-    /// </summary>
     public Vector2 GetPosVector2(int id)
     {
-        Vector2 pos;
-        if (lstPos.TryGetValue(id, out pos))
-        {
-            return pos;
-        }
-        Debug.LogError("Get pos null " + id);
-        return Vector2.zero;
+        return lstPos[id];
     }
 }

@@ -2,5 +2,4 @@ public enum TUTORIAL_STEP
 {
     TAP = 1,
     CLICK_LVUP = 2,
-    HIRE_HELPER = 3,
 }

@@ -51,7 +51,7 @@ public class TimeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 0 when no time was saved yet (first start) or the clock went back.
+    /// 0 when no time was saved yet (first start).
     /// </summary>
     void ReadTime()
     {
@@ -60,8 +60,7 @@ public class TimeManager : MonoBehaviour
         if (PlayerPrefs.HasKey(KeyTimeAway))
         {
             long ticks = long.Parse(PlayerPrefs.GetString(KeyTimeAway));
-            double seconds = (System.DateTime.UtcNow - new System.DateTime(ticks, System.DateTimeKind.Utc)).TotalSeconds;
-            timeLeft = seconds > 0 ? (float)seconds : 0;
+            timeLeft = (float)(System.DateTime.UtcNow - new System.DateTime(ticks, System.DateTimeKind.Utc)).TotalSeconds;
         }
     }
 

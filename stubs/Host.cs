@@ -153,15 +153,6 @@ namespace UnityEngine
             Input.AddKey(key);
         }
 
-        // Sends OnApplicationPause; pausing also saves PlayerPrefs, as a phone does when the app leaves.
-        public static void Pause(bool paused)
-        {
-            Broadcast("OnApplicationPause", paused);
-            if (paused)
-            {
-                PlayerPrefs.Save();
-            }
-        }
 
         // Destroys every scene object (those kept with DontDestroyOnLoad too), forgets built prefab
         // templates (the registry stays), saves PlayerPrefs, clears input and resets the clock.

@@ -209,12 +209,11 @@ namespace UnityEngine
         }
     }
 
-    // Reads the Host.ResourcesPath folder: .csv .txt .json .bytes files give TextAssets, .png .jpg files
-    // give Sprites, and paths registered with Host.RegisterPrefab give prefab templates.
+    // Reads the Host.ResourcesPath folder: .csv files give TextAssets, .png files give Sprites, and paths registered with Host.RegisterPrefab give prefab templates.
     public static class Resources
     {
-        static readonly string[] TextExtensions = { ".csv", ".txt", ".json", ".bytes" };
-        static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg" };
+        static readonly string[] TextExtensions = { ".csv" };
+        static readonly string[] ImageExtensions = { ".png" };
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -233,7 +232,7 @@ namespace UnityEngine
             return Convert(Load(path), systemTypeInstance);
         }
 
-        // Assets directly in the folder, sorted by path. A path that names one image gives that sprite.
+        // Assets directly in the folder, sorted by path.
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string folder = Host.NormalizePath(path);
@@ -256,10 +255,6 @@ namespace UnityEngine
                         paths.Add((folder.Length > 0 ? folder + "/" : "") + Path.GetFileNameWithoutExtension(file));
                     }
                 }
-            }
-            else if (FindFile(folder) != null)
-            {
-                paths.Add(folder);
             }
             paths.Sort(StringComparer.Ordinal);
             List<T> found = new List<T>();

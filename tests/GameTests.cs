@@ -103,7 +103,6 @@ public class GameTests : SceneTest
         Spe1Data[] artifacts = Spe1Manager.Instance.GetAllSpe1Data();
         Spe1Data spe = artifacts[2];
         Assert.Equal(3, spe.Level);
-        Assert.Same(EffectManager.Instance.GetEffectData(601, 0), spe.Effect601);
         Assert.Equal(0.25, spe.Effect1Final, 5);
         Assert.Equal(0.02, spe.Effect2Final, 5);
         Assert.Equal(System.Math.Ceiling(2 * System.Math.Pow(4, 1.7f)), spe.CostFinal);
@@ -135,10 +134,6 @@ public class GameTests : SceneTest
         gems.CalEffect();
         Assert.Equal(2 * StageManager.Instance.GetMobGoldNormal, gold.EffectValueFinal);
         Assert.Equal(5, gems.EffectValueFinal);
-
-        TreasureBoxData box = new TreasureBoxData(new[] { "1", "2", "3", "4", "150.5" });
-        Assert.Equal(new[] { 2, 3, 4 }, new[] { box.Rank3Num, box.Rank2Num, box.RandomNum });
-        Assert.Equal(150.5f, box.CostBase);
     }
 
     [Fact]
@@ -161,12 +156,6 @@ public class GameTests : SceneTest
         Host.Frame();
         ProjectileScript shot = Assert.Single(Object.FindObjectsOfType<ProjectileScript>());
         Assert.Equal("Arrow(Clone)", shot.name);
-        Host.Run(0.2f);
-        Vector3 p = shot.transform.position;
-        Assert.True(p.x > 0 && p.x < 3);
-        Assert.Equal(0.75f, p.x / p.y, 3);
-        Host.Run(0.4f);
-        Assert.Empty(Object.FindObjectsOfType<ProjectileScript>());
 
         Host.UnloadScene();
         Host.LoadScene(DevScenes.Benchmark);

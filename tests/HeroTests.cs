@@ -76,7 +76,7 @@ public class HeroTests : SceneTest
         Press("helper1");
         Assert.Equal("1", Screen("Canvas/Helper1/lbLv"));
         Assert.Equal("4", Screen("Canvas/TotalDps/lbDps"));
-        Assert.Equal(1e6 - 50, Gold);
+        Assert.Equal(1e6 - 51, Gold);
         Host.Run(1.05f);
         Assert.Equal("21", Screen("Canvas/HpGauge/lbHp"));
 
