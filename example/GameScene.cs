@@ -585,7 +585,7 @@ public class GameScene
             {
                 return false;
             }
-            button.GetComponent<MyButtonEvent>().OnPointerClick(new PointerEventData(EventSystem.current));
+            Click(button.GetComponent<MyButtonEvent>());
         }
         else if (name == "closequest" && quests.Length > 0)
         {
@@ -593,20 +593,15 @@ public class GameScene
         }
         else if (name.StartsWith("claim") && quests.Length > 0)
         {
-            int n;
-            if (!int.TryParse(name.Substring(5), out n) || n < 1 || n > quests[0].items.Length)
-            {
-                return false;
-            }
-            quests[0].items[n - 1].GetValue();
+            return ClickRow(quests[0].items, name.Substring(5), item => item.GetValue());
         }
         else if (name.StartsWith("item"))
         {
-            return ClickRow(UnityEngine.Object.FindObjectsOfType<ItemEquipHero>(), name.Substring(4));
+            return ClickRow(UnityEngine.Object.FindObjectsOfType<ItemEquipHero>(), name.Substring(4), Click);
         }
         else if (name.StartsWith("piece"))
         {
-            return ClickRow(UnityEngine.Object.FindObjectsOfType<ItemEquipChar>(), name.Substring(5));
+            return ClickRow(UnityEngine.Object.FindObjectsOfType<ItemEquipChar>(), name.Substring(5), Click);
         }
         else
         {
@@ -615,23 +610,28 @@ public class GameScene
         return true;
     }
 
-    static bool ClickRow(IPointerClickHandler[] rows, string number)
+    static bool ClickRow<T>(T[] rows, string number, Action<T> click)
     {
         int n;
         if (!int.TryParse(number, out n) || n < 1 || n > rows.Length)
         {
             return false;
         }
-        rows[n - 1].OnPointerClick(new PointerEventData(EventSystem.current));
+        click(rows[n - 1]);
         return true;
     }
 
     /// <summary>
-    /// A click on a screen button, as the event system hands it on.
+    /// A click on a screen object, as the event system hands it on.
     /// </summary>
+    static void Click(IPointerClickHandler target)
+    {
+        target.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
     void Press(string name, MyButtonEvent button)
     {
-        Buttons[name] = delegate { button.OnPointerClick(new PointerEventData(EventSystem.current)); };
+        Buttons[name] = delegate { Click(button); };
         targets[name] = button.gameObject;
     }
 

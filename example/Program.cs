@@ -117,16 +117,21 @@ public static class Program
         }
         foreach (ProjectileScript shot in UnityEngine.Object.FindObjectsOfType<ProjectileScript>())
         {
-            labels.Add(Path(shot.transform) + ": " + shot.transform.position.x + "," + shot.transform.position.y);
+            labels.Add(Place(shot.transform));
         }
         foreach (CoinDrop coin in UnityEngine.Object.FindObjectsOfType<CoinDrop>())
         {
             if (coin.rigidbody.velocity == Vector2.zero)
             {
-                labels.Add(Path(coin.transform) + ": " + coin.transform.position.x + "," + coin.transform.position.y);
+                labels.Add(Place(coin.transform));
             }
         }
         return labels;
+    }
+
+    static string Place(Transform t)
+    {
+        return Path(t) + ": " + t.position.x + "," + t.position.y;
     }
 
     static string Path(Transform t)

@@ -153,7 +153,6 @@ namespace UnityEngine
             Input.AddKey(key);
         }
 
-
         // Destroys every scene object (those kept with DontDestroyOnLoad too), forgets built prefab
         // templates (the registry stays), saves PlayerPrefs, clears input and resets the clock.
         public static void UnloadScene()

@@ -209,7 +209,8 @@ namespace UnityEngine
         }
     }
 
-    // Reads the Host.ResourcesPath folder: .csv files give TextAssets, .png files give Sprites, and paths registered with Host.RegisterPrefab give prefab templates.
+    // Reads the Host.ResourcesPath folder: .csv files give TextAssets, .png files give Sprites, and paths
+    // registered with Host.RegisterPrefab give prefab templates.
     public static class Resources
     {
         static readonly string[] TextExtensions = { ".csv" };
