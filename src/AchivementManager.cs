@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Loads the achievements from mst_Achivement (Id, then one condition per tier) and keeps their
@@ -39,7 +40,7 @@ public class AchivementManager : MonoBehaviour
             achi.m_Data = new AchivementData[row.Length - 1];
             for (int j = 1; j < row.Length; j++)
             {
-                achi.m_Data[j - 1] = new AchivementData(double.Parse(row[j]));
+                achi.m_Data[j - 1] = new AchivementData(double.Parse(row[j], CultureInfo.InvariantCulture));
             }
             Load(achi);
             CheckNew(achi);
@@ -51,7 +52,7 @@ public class AchivementManager : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(KeyValue + (int)achi.Id))
         {
-            achi.CurrentValue = double.Parse(PlayerPrefs.GetString(KeyValue + (int)achi.Id));
+            achi.CurrentValue = double.Parse(PlayerPrefs.GetString(KeyValue + (int)achi.Id), CultureInfo.InvariantCulture);
         }
         if (PlayerPrefs.HasKey(KeyNum + (int)achi.Id))
         {
@@ -61,7 +62,7 @@ public class AchivementManager : MonoBehaviour
 
     void Save(MyAchivement achi)
     {
-        PlayerPrefs.SetString(KeyValue + (int)achi.Id, achi.CurrentValue.ToString());
+        PlayerPrefs.SetString(KeyValue + (int)achi.Id, achi.CurrentValue.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt(KeyNum + (int)achi.Id, achi.NumComplete);
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// One row of mst_Buff. TargetId 0 is the hero, N is helper N; Type 1 is a level buff that
 /// multiplies its owner's damage by EffectBase, Type 2 a personal buff of a helper that adds
@@ -13,7 +14,7 @@ public class BuffData
         ConditionLv = int.Parse(row[3]);
         EffectType = int.Parse(row[4]);
         EffectId = int.Parse(row[5]);
-        EffectBase = float.Parse(row[6]);
+        EffectBase = float.Parse(row[6], CultureInfo.InvariantCulture);
 
         WordEffect = WordManager.GetWord(16, EffectType, EffectId);
     }

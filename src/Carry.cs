@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class Carry : MonoBehaviour
 {
@@ -39,7 +40,7 @@ public class Carry : MonoBehaviour
         for (int i = 1; i < lines.Length; i++)
         {
             string[] parts = lines[i].Split(',');
-            num[i - 1] = double.Parse(parts[0]);
+            num[i - 1] = double.Parse(parts[0], CultureInfo.InvariantCulture);
             lb[i - 1] = parts[1];
         }
     }// LoadCVS

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One helper from mst_Character: level, damage per second, price of the next purchase and its
@@ -11,8 +12,8 @@ public class CharacterData
     {
         Id = int.Parse(row[0]);
         Type = int.Parse(row[1]);
-        AtkBase = double.Parse(row[2]);
-        CostBase = double.Parse(row[3]);
+        AtkBase = double.Parse(row[2], CultureInfo.InvariantCulture);
+        CostBase = double.Parse(row[3], CultureInfo.InvariantCulture);
 
         WordName = WordManager.GetWord(3, Id, 0);
         BuffPersonal = BuffManager.Instance.GetBuffs(Id, 2);

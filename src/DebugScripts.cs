@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class DebugScripts : MonoBehaviour
 {
@@ -22,7 +23,7 @@ public class DebugScripts : MonoBehaviour
     public void OnAddGold(float value)
     {
         // Grants gold at the 1e300 cap. The argument is ignored.
-        double val = double.Parse("1.00E+300");
+        double val = double.Parse("1.00E+300", CultureInfo.InvariantCulture);
         PoolCoinFly.Instance.MoveDirect(Vector3.zero, 1, val, 10, false);
     }
     

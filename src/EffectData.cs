@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// One row of mst_TypeEffect: an effect type for a target and its current value.
 /// </summary>
@@ -8,7 +9,7 @@ public class EffectData
         Id = int.Parse(row[0]);
         TargetId = int.Parse(row[1]);
         EffectType = Id;
-        valueBase = double.Parse(row[2]);
+        valueBase = double.Parse(row[2], CultureInfo.InvariantCulture);
         ConvertText = row[3];
         EffectValue = valueBase;
     }

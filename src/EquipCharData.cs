@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// One helper equipment piece from mst_EquipChar. Level 0 means not owned; the level is loaded
 /// and saved by EquipCharManager.
@@ -9,7 +10,7 @@ public class EquipCharData
         Id = int.Parse(row[0]);
         TargetId = int.Parse(row[1]);
         EffectType = int.Parse(row[2]);
-        EffectBase = float.Parse(row[3]);
+        EffectBase = float.Parse(row[3], CultureInfo.InvariantCulture);
     }
 
     public int Id { get; set; }

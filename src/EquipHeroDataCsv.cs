@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// One row of mst_EquipHero: an item that can drop, its rank, drop weight and main effect.
 /// </summary>
@@ -11,8 +12,8 @@ public class EquipHeroDataCsv
         Probability = int.Parse(row[3]);
         EffectType = int.Parse(row[4]);
         EffectTarget = int.Parse(row[5]);
-        EffectBase = float.Parse(row[6]);
-        EffectUp = float.Parse(row[7]);
+        EffectBase = float.Parse(row[6], CultureInfo.InvariantCulture);
+        EffectUp = float.Parse(row[7], CultureInfo.InvariantCulture);
     }
 
     public int Id { get; set; }

@@ -25,6 +25,7 @@ public class EquipHeroManager : MonoBehaviour, IListener
     private EquipHeroDataCsv[] equipCsvData;
     private List<EquipHeroData> lstEquip = new List<EquipHeroData>();
     private List<EquipHeroData> lstEquipNew = new List<EquipHeroData>();
+    private List<EquipHeroData> lstEquipShow = new List<EquipHeroData>();
     private string urlSave;
     private string urlSaveNew;
     private string KeyEquipOption = "/EquipHeroData.gd";
@@ -244,8 +245,15 @@ public class EquipHeroManager : MonoBehaviour, IListener
 			bf.Binder = new EquipSaveBinder();
 			FileStream file = File.Open(urlSave, FileMode.Open);
 			// After loading, each item's words are rebuilt and the effects of worn items are
-			// applied.
-			lstEquip = (List<EquipHeroData>)bf.Deserialize(file);
+			// applied; a save that can't be read is logged and the game starts without it.
+			try
+			{
+				lstEquip = (List<EquipHeroData>)bf.Deserialize(file);
+			}
+			catch (SerializationException e)
+			{
+				Debug.LogError(e.Message);
+			}
 			file.Close();
 		}
         if (lstEquip.Count > 0)
@@ -276,7 +284,14 @@ public class EquipHeroManager : MonoBehaviour, IListener
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new EquipSaveBinder();
 			FileStream file = File.Open(urlSaveNew, FileMode.Open);
-			lstEquipNew = (List<EquipHeroData>)bf.Deserialize(file);
+			try
+			{
+				lstEquipNew = (List<EquipHeroData>)bf.Deserialize(file);
+			}
+			catch (SerializationException e)
+			{
+				Debug.LogError(e.Message);
+			}
 			file.Close();
 		}
         if (lstEquipNew.Count > 0)
@@ -450,7 +465,9 @@ public class EquipHeroManager : MonoBehaviour, IListener
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_GET_EQUIP, this);
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, this);
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT_UI, this);
-        // The pending file is emptied now, while lstEquipNew stays in memory to drive the popups.
+        // The claimed items drive the popups; a drop that comes while they show stays pending.
+        lstEquipShow = lstEquipNew;
+        lstEquipNew = new List<EquipHeroData>();
         List<EquipHeroData> lst = new List<EquipHeroData>();
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file = File.Create(urlSaveNew);
@@ -462,15 +479,16 @@ public class EquipHeroManager : MonoBehaviour, IListener
 
     private void OnGetNewEquip()
     {
-        // After the last popup the pending list is cleared and the counter button is refreshed.
-        if (idShow >= lstEquipNew.Count)
+        // After the last popup the shown list is cleared, what is pending saved and the counter
+        // button refreshed.
+        if (idShow >= lstEquipShow.Count)
         {
-            lstEquipNew.Clear();
+            lstEquipShow.Clear();
             SaveEquipNew();
             EventManager.Instance.PostNotification(EVENT_TYPE.GET_NEW_EQUIP, this);
             return;
         }
-        PopupGetNewItem popup = UiManager.Instance.ShowPopupGetEquipHero(lstEquipNew[idShow]);
+        PopupGetNewItem popup = UiManager.Instance.ShowPopupGetEquipHero(lstEquipShow[idShow]);
         popup.OnCloseClick += Popup_OnCloseClick;
     }
     void Popup_OnCloseClick()

@@ -39,7 +39,7 @@ public class EquipOptionManager : MonoBehaviour
         for (int i = 1; i < lines.Length; i++)
         {
             string[] row = lines[i].Split(',');
-            optionCsv[i - 1] = new EquipOption(int.Parse(row[1]), int.Parse(row[2]), float.Parse(row[3]));
+            optionCsv[i - 1] = new EquipOption(int.Parse(row[1]), int.Parse(row[2]), float.Parse(row[3], CultureInfo.InvariantCulture));
         }
     }
 

@@ -52,6 +52,12 @@ public class HeroSpine : MonoBehaviour
             {
 				skeleton.state.SetAnimation(0, Wait, true);
 			}
+            else if (AtkSpine.Contains(state.ToString()))
+            {
+                // An attack goes back to Wait a moment after it ends, unless another one starts.
+                backtoWait = true;
+                timeBack = _time;
+            }
         };
 		// The skill effect is spawned from the animation's "Skill_Big_Sword" event, not at
 		// animation start, so it lines up with the swing.

@@ -1,3 +1,4 @@
+using System.Globalization;
 public class LoginBonusData
 {
     /// <summary>
@@ -8,7 +9,7 @@ public class LoginBonusData
         Id = int.Parse(item[0]);
         EffectType = int.Parse(item[1]);
         EffectId = int.Parse(item[2]);
-        EffectValue = double.Parse(item[3]);
+        EffectValue = double.Parse(item[3], CultureInfo.InvariantCulture);
         isComplete = false;
 
     }

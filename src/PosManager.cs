@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Fixed screen positions from mst_Pos (Id, X, Y).
@@ -33,7 +34,7 @@ public class PosManager : MonoBehaviour
         for (int i = 1; i < lines.Length; i++)
         {
             string[] parts = lines[i].Split(',');
-            lstPos[int.Parse(parts[0])] = new Vector2(float.Parse(parts[1]), float.Parse(parts[2]));
+            lstPos[int.Parse(parts[0])] = new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
         }
     }
 

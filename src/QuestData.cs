@@ -1,3 +1,4 @@
+using System.Globalization;
 public class QuestData
 {
     public QuestData(string[] item)
@@ -5,9 +6,9 @@ public class QuestData
         Id = int.Parse(item[0]);
         TypeEffect = int.Parse(item[1]);
         EffectId = int.Parse(item[2]);
-        EffectBase = float.Parse(item[3]);
+        EffectBase = float.Parse(item[3], CultureInfo.InvariantCulture);
         ConditionType = int.Parse(item[4]);
-        ConditionBase = double.Parse(item[5]);
+        ConditionBase = double.Parse(item[5], CultureInfo.InvariantCulture);
 
         WordName = WordManager.GetWord(19, ConditionType, 0);
     }

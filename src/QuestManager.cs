@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Keeps NumQuest distinct quests from the mst_Quest table and saves their ids, targets, progress
@@ -174,7 +175,7 @@ public class QuestManager : MonoBehaviour,IListener
 	/// <param name="quest">Quest.</param>
 	void SaveQuestCondition(QuestData quest)
 	{
-		PlayerPrefs.SetString(KeyQuestCondition+quest.Id,quest.ConditionFinal.ToString());
+		PlayerPrefs.SetString(KeyQuestCondition+quest.Id,quest.ConditionFinal.ToString(CultureInfo.InvariantCulture));
 	}
 	/// <summary>
 	/// Saves the quest value.
@@ -184,26 +185,26 @@ public class QuestManager : MonoBehaviour,IListener
 	{
 		// Keys are the prefix plus the quest id, e.g. "QuestValue7", so each quest id keeps its
 		// own saved state.
-		PlayerPrefs.SetString(KeyQuestValuen+quest.Id,quest.ValueCurrent.ToString());
-		PlayerPrefs.SetString(KeyQuestEffect+quest.Id,quest.EffectFinal.ToString());
+		PlayerPrefs.SetString(KeyQuestValuen+quest.Id,quest.ValueCurrent.ToString(CultureInfo.InvariantCulture));
+		PlayerPrefs.SetString(KeyQuestEffect+quest.Id,quest.EffectFinal.ToString(CultureInfo.InvariantCulture));
 	}
 
 	void GetQuestCondition(QuestData quest)
 	{
 		if(PlayerPrefs.HasKey(KeyQuestCondition+quest.Id))
 		{
-			quest.ConditionFinal=double.Parse(PlayerPrefs.GetString(KeyQuestCondition+quest.Id));
+			quest.ConditionFinal=double.Parse(PlayerPrefs.GetString(KeyQuestCondition+quest.Id), CultureInfo.InvariantCulture);
 		}
 	}
 	void GetQuestValue(QuestData quest)
 	{
 		if(PlayerPrefs.HasKey(KeyQuestValuen+quest.Id))
 		{
-			quest.ValueCurrent=double.Parse(PlayerPrefs.GetString(KeyQuestValuen+quest.Id));
+			quest.ValueCurrent=double.Parse(PlayerPrefs.GetString(KeyQuestValuen+quest.Id), CultureInfo.InvariantCulture);
 		}
 		if(PlayerPrefs.HasKey(KeyQuestEffect+quest.Id))
 		{
-			quest.EffectFinal=double.Parse(PlayerPrefs.GetString(KeyQuestEffect+quest.Id));
+			quest.EffectFinal=double.Parse(PlayerPrefs.GetString(KeyQuestEffect+quest.Id), CultureInfo.InvariantCulture);
 		}
 	}
 	

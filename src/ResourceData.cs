@@ -1,3 +1,4 @@
+using System.Globalization;
 public class ResourceData
 {
     public ResourceData(string[] item)
@@ -7,7 +8,7 @@ public class ResourceData
         Id = int.Parse(item[0]);
         ClassMainId = int.Parse(item[1]);
         ClassSubId = int.Parse(item[2]);
-        ValueBase = double.Parse(item[3]);
+        ValueBase = double.Parse(item[3], CultureInfo.InvariantCulture);
         ValueCurrent = ValueBase;
         ValueFinal = ValueBase;
         ValueTotal = ValueBase;

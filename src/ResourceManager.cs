@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 public class ResourceManager : MonoBehaviour
 {
@@ -78,22 +79,22 @@ public class ResourceManager : MonoBehaviour
     private void SaveResCurrent(ResourceData res)
     {
         // Values are stored as strings because PlayerPrefs has no double type.
-        PlayerPrefs.SetString(KeyResCurrent + res.Id, res.ValueCurrent.ToString());
+        PlayerPrefs.SetString(KeyResCurrent + res.Id, res.ValueCurrent.ToString(CultureInfo.InvariantCulture));
     }
 
     private void SaveResMax(ResourceData res)
     {
-        PlayerPrefs.SetString(KeyResMax + res.Id, res.ValueMax.ToString());
+        PlayerPrefs.SetString(KeyResMax + res.Id, res.ValueMax.ToString(CultureInfo.InvariantCulture));
     }
 
     private void SaveResFinal(ResourceData res)
     {
-        PlayerPrefs.SetString(KeyResFinal + res.Id, res.ValueFinal.ToString());
+        PlayerPrefs.SetString(KeyResFinal + res.Id, res.ValueFinal.ToString(CultureInfo.InvariantCulture));
     }
 
     private void SaveResTotal(ResourceData res)
     {
-        PlayerPrefs.SetString(KeyResTotal + res.Id, res.ValueTotal.ToString());
+        PlayerPrefs.SetString(KeyResTotal + res.Id, res.ValueTotal.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -105,20 +106,20 @@ public class ResourceManager : MonoBehaviour
         // Each field loads only if saved before, otherwise it keeps the CSV base.
         if (PlayerPrefs.HasKey(KeyResCurrent + res.Id))
         {
-            res.ValueCurrent = double.Parse(PlayerPrefs.GetString(KeyResCurrent + res.Id));
+            res.ValueCurrent = double.Parse(PlayerPrefs.GetString(KeyResCurrent + res.Id), CultureInfo.InvariantCulture);
         }
 
         if (PlayerPrefs.HasKey(KeyResFinal + res.Id))
         {
-            res.ValueFinal = double.Parse(PlayerPrefs.GetString(KeyResFinal + res.Id));
+            res.ValueFinal = double.Parse(PlayerPrefs.GetString(KeyResFinal + res.Id), CultureInfo.InvariantCulture);
         }
         if (PlayerPrefs.HasKey(KeyResMax + res.Id))
         {
-            res.ValueMax = double.Parse(PlayerPrefs.GetString(KeyResMax + res.Id));
+            res.ValueMax = double.Parse(PlayerPrefs.GetString(KeyResMax + res.Id), CultureInfo.InvariantCulture);
         }
         if (PlayerPrefs.HasKey(KeyResTotal + res.Id))
         {
-            res.ValueTotal = double.Parse(PlayerPrefs.GetString(KeyResTotal + res.Id));
+            res.ValueTotal = double.Parse(PlayerPrefs.GetString(KeyResTotal + res.Id), CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class SkillData
 {
@@ -19,13 +20,13 @@ public class SkillData
     public SkillData(string[] item)
     {
         Id = int.Parse(item[0]);
-        EffectBase = float.Parse(item[1]);
-        EffectRate = float.Parse(item[2]);
-        ActiveTimeBase = float.Parse(item[3]);
-        CooldownTimeBase = float.Parse(item[4]);
-        ManaBase = float.Parse(item[5]);
+        EffectBase = float.Parse(item[1], CultureInfo.InvariantCulture);
+        EffectRate = float.Parse(item[2], CultureInfo.InvariantCulture);
+        ActiveTimeBase = float.Parse(item[3], CultureInfo.InvariantCulture);
+        CooldownTimeBase = float.Parse(item[4], CultureInfo.InvariantCulture);
+        ManaBase = float.Parse(item[5], CultureInfo.InvariantCulture);
         UnlockLv = int.Parse(item[6]);
-        CostBase = double.Parse(item[7]);
+        CostBase = double.Parse(item[7], CultureInfo.InvariantCulture);
 
         WordName = WordManager.GetWord(6, Id, 0);
         WordEffect = WordManager.GetWord(7, Id, 0);

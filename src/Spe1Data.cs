@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class Spe1Data
 {
@@ -8,15 +9,15 @@ public class Spe1Data
         Id = int.Parse(item[0]);
         Effect1Type = int.Parse(item[1]);
         Effect1Target = int.Parse(item[2]);
-        Effect1Base = float.Parse(item[3]);
-        UpEffect1Num = float.Parse(item[4]);
+        Effect1Base = float.Parse(item[3], CultureInfo.InvariantCulture);
+        UpEffect1Num = float.Parse(item[4], CultureInfo.InvariantCulture);
         Effect2Type = int.Parse(item[5]);
         Effect2Target = int.Parse(item[6]);
-        Effect2Base = float.Parse(item[7]);
-        UpEffect2Num = float.Parse(item[8]);
+        Effect2Base = float.Parse(item[7], CultureInfo.InvariantCulture);
+        UpEffect2Num = float.Parse(item[8], CultureInfo.InvariantCulture);
 
-        CostBase = float.Parse(item[9]);
-        CostRate = float.Parse(item[10]);
+        CostBase = float.Parse(item[9], CultureInfo.InvariantCulture);
+        CostRate = float.Parse(item[10], CultureInfo.InvariantCulture);
         LvLimit = int.Parse(item[11]);
 
         WordName = WordManager.GetWord(8, Id, 0);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class Spe2Data
 {
@@ -8,8 +9,8 @@ public class Spe2Data
         Rank = int.Parse(item[1]);
         EffectType = int.Parse(item[2]);
         EffectTarget = int.Parse(item[3]);
-        EffectBase = float.Parse(item[4]);
-        EffectUpNum = float.Parse(item[5]);
+        EffectBase = float.Parse(item[4], CultureInfo.InvariantCulture);
+        EffectUpNum = float.Parse(item[5], CultureInfo.InvariantCulture);
         Probability = int.Parse(item[6]);
         LimitLv = int.Parse(item[7]);
 

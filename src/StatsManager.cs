@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Keeps 14 lifetime stats, each saved as a string under "StatsValue" plus its type number, and
@@ -71,7 +72,7 @@ public class StatsManager : MonoBehaviour, IListener
 
     void SaveStats(StatsData stats)
     {
-        PlayerPrefs.SetString(KeySave + (int)stats.Type, stats.Value.ToString());
+        PlayerPrefs.SetString(KeySave + (int)stats.Type, stats.Value.ToString(CultureInfo.InvariantCulture));
     }
 
     void LoadStatsValue(StatsData stats)
@@ -80,7 +81,7 @@ public class StatsManager : MonoBehaviour, IListener
         {
             // Stored as text since PlayerPrefs has no double setter; an unparseable value throws
             // here.
-            stats.Value = double.Parse(PlayerPrefs.GetString(KeySave + (int)stats.Type));
+            stats.Value = double.Parse(PlayerPrefs.GetString(KeySave + (int)stats.Type), CultureInfo.InvariantCulture);
         }
     }
     StatsData GetStats(STATS_TYPE type)

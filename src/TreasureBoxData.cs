@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class TreasureBoxData
 {
@@ -9,7 +10,7 @@ public class TreasureBoxData
         Rank3Num = int.Parse(item[1]);
         Rank2Num = int.Parse(item[2]);
         RandomNum = int.Parse(item[3]);
-        CostBase = float.Parse(item[4]);
+        CostBase = float.Parse(item[4], CultureInfo.InvariantCulture);
 
     }
 

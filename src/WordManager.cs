@@ -14,7 +14,7 @@ public struct Word
 
     public Word(int id)
     {
-        Id = 0;
+        Id = id;
         TargetType = 0;
         TargetId = 0;
         TargetId2 = 0;

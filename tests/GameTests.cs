@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
@@ -120,7 +121,12 @@ public class GameTests : SceneTest
         artifacts[0].Level = 20;
         Assert.Equal((0.1 + 0.05 * 21) * 2, artifacts[0].NextEffect1(), 5);
 
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Spe2Data treasure = new Spe2Data(new[] { "1", "1", "301", "0", "0.5", "0.1", "10", "5" });
+        TreasureBoxData box = new TreasureBoxData(new[] { "1", "1", "2", "3", "1.5" });
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(1.5f, box.CostBase);
         treasure.CalEffect();
         Assert.Equal(0.5, treasure.EffectFinal, 5);
         treasure.Level = 3;
@@ -174,6 +180,9 @@ public class GameTests : SceneTest
             played.Add(hero.state.ToString());
         }
         Assert.Equal(new[] { "Attack1", "Attack2", "Attack1" }, played);
+        Host.Run(0.5f);
+        Assert.Equal("Wait", hero.state.ToString());
+        Assert.Equal(1, hero.timeScale);
 
         AddGold(1e6);
         Press("buy10");

@@ -57,6 +57,11 @@ public class QuestAndEquipmentTests : SceneTest
         Assert.Equal("1", Screen("Canvas/ButtonNewEquip/lbNewEquip"));
         Press("newequip");
         Assert.NotNull(Screen("Canvas/PopupGetNewItem(Clone)/lbName"));
+        EquipHeroManager.Instance.GetNewEquip(11);
+        Press("close");
+        Assert.Null(Screen("Canvas/PopupGetNewItem(Clone)/lbName"));
+        Assert.Equal("1", Screen("Canvas/ButtonNewEquip/lbNewEquip"));
+        Press("newequip");
         Press("close");
         Assert.Null(Screen("Canvas/ButtonNewEquip/lbNewEquip"));
 

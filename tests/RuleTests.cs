@@ -40,7 +40,9 @@ public class RuleTests : SceneTest
             new BinaryFormatter().Serialize(file, new List<string> { "x" });
         }
 #pragma warning restore SYSLIB0011
-        Assert.Throws<SerializationException>(() => GameScene.Load());
+        GameScene.Load();
+        Assert.Empty(EquipHeroManager.Instance.GetEquipByType(1));
+        Assert.Contains(Host.Logs, l => l.Contains("Type not allowed in equip save"));
     }
 
     [Fact]
