@@ -125,7 +125,7 @@ public class Carry : MonoBehaviour
     /// <summary>
     /// Like Convert, but returns the number and the suffix as separate strings.
     /// </summary>
-    public static MyString Convert1(double x)
+    public static MyString ConvertSplit(double x)
     {
         MyString m;
         int i;

@@ -154,23 +154,23 @@ public class DetailEquipHero : MonoBehaviour, IListener
         goldGet = m_data.Rank * StageManager.Instance.GetMobGoldNormal;
         goldGet = Common.RoundUp(goldGet);
         LbGoldGet.text = Carry.Convert(goldGet);
-        // equip1 is null when nothing is worn in this slot; then the comparison is against zero.
-        EquipHeroData equip1 = EquipHeroManager.Instance.GetItemEquipped(equip.EquipType);
-        List<EquipOption> lstData1 = new List<EquipOption>();
-        if (equip1 != null)
+        // equipWorn is null when nothing is worn in this slot; then the comparison is against zero.
+        EquipHeroData equipWorn = EquipHeroManager.Instance.GetItemEquipped(equip.EquipType);
+        List<EquipOption> lstOptionWorn = new List<EquipOption>();
+        if (equipWorn != null)
         {
-            lstData1 = EquipOptionManager.Instance.GetEquip(equip1.Id);
+            lstOptionWorn = EquipOptionManager.Instance.GetEquip(equipWorn.Id);
         }
-        float effectTapAtkChance = GetValueChange(301, equip, lstData, equip1, lstData1);
-        float effectDpsAtk = GetValueChange(401, equip, lstData, equip1, lstData1);
-        float effectCriticalChange = GetValueChange(303, equip, lstData, equip1, lstData1);
-        float effectCriticalBonus = GetValueChange(304, equip, lstData, equip1, lstData1);
-        float effectGold = GetValueChange(112, equip, lstData, equip1, lstData1);
+        float effectTapDmg = GetValueChange(301, equip, lstData, equipWorn, lstOptionWorn);
+        float effectDpsAtk = GetValueChange(401, equip, lstData, equipWorn, lstOptionWorn);
+        float effectCriticalChance = GetValueChange(303, equip, lstData, equipWorn, lstOptionWorn);
+        float effectCriticalBonus = GetValueChange(304, equip, lstData, equipWorn, lstOptionWorn);
+        float effectGold = GetValueChange(112, equip, lstData, equipWorn, lstOptionWorn);
         // Values are fractions shown as percentages with up to two decimals, with a plus sign only
         // when positive; e.g. 0.125 shows "+12.5%".
-        lbTapDmg.text =string.Format("{0}{1}", effectTapAtkChance > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectTapAtkChance * 100));
+        lbTapDmg.text =string.Format("{0}{1}", effectTapDmg > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectTapDmg * 100));
         lbDps.text =  string.Format("{0}{1}", effectDpsAtk > 0 ? "+" : string.Empty,string.Format("{0:0.##}%", effectDpsAtk * 100));
-        lbCriticalChance.text = string.Format("{0}{1}", effectCriticalChange > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectCriticalChange * 100));
+        lbCriticalChance.text = string.Format("{0}{1}", effectCriticalChance > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectCriticalChance * 100));
         lbCriticalDmg.text = string.Format("{0}{1}", effectCriticalBonus > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectCriticalBonus * 100));
         lbTotalGold.text = string.Format("{0}{1}", effectGold > 0 ? "+" : string.Empty, string.Format("{0:0.##}%", effectGold * 100));
         imgFrame.sprite = EquipHeroManager.Instance.GetFrame(equip.Rank);
@@ -180,7 +180,7 @@ public class DetailEquipHero : MonoBehaviour, IListener
     /// Returns the total of effect type id for the item, main effect plus options, minus the same
     /// total for the worn item. Equipping the shown item itself gives 0.
     /// </summary>
-    private float GetValueChange(int id, EquipHeroData equip, List<EquipOption> lstOption, EquipHeroData equip1, List<EquipOption> lstOption1)
+    private float GetValueChange(int id, EquipHeroData equip, List<EquipOption> lstOption, EquipHeroData equipWorn, List<EquipOption> lstOptionWorn)
     {
         float value = 0;
         if (equip.EffectType == id)
@@ -194,22 +194,22 @@ public class DetailEquipHero : MonoBehaviour, IListener
                 value += lstOption[i].EffectFinal;
             }
         }
-        float value1 = 0;
-        if (equip1 != null)
+        float valueWorn = 0;
+        if (equipWorn != null)
         {
-            if (equip1.EffectType == id)
+            if (equipWorn.EffectType == id)
             {
-                value1 += equip1.EffectFinal;
+                valueWorn += equipWorn.EffectFinal;
             }
-            for (int i = 0; i < lstOption1.Count; i++)
+            for (int i = 0; i < lstOptionWorn.Count; i++)
             {
-                if (lstOption1[i].EffectType == id)
+                if (lstOptionWorn[i].EffectType == id)
                 {
-                    value1 += lstOption1[i].EffectFinal;
+                    valueWorn += lstOptionWorn[i].EffectFinal;
                 }
             }
         }
 
-        return value - value1;
+        return value - valueWorn;
     }
 }

@@ -52,22 +52,22 @@ public class EffectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks for ico_effect_{id}_{id2}, then ico_effect_{id}_0 as a fallback; returns null if
-    /// neither exists.
+    /// Looks for ico_effect_{id}_{targetId}, then ico_effect_{id}_0 as a fallback; returns null
+    /// if neither exists.
     /// </summary>
-    public Sprite GetIcon(int id, int id2 = 0)
+    public Sprite GetIcon(int id, int targetId = 0)
     {
         for (int i = 0; i < spriteIcons.Length; i++)
         {
-            if (spriteIcons[i].name == string.Format("ico_effect_{0}_{1}", id, id2))
+            if (spriteIcons[i].name == string.Format("ico_effect_{0}_{1}", id, targetId))
             {
                 return spriteIcons[i];
             }
         }
-        id2 = 0;
+        targetId = 0;
         for (int i = 0; i < spriteIcons.Length; i++)
         {
-            if (spriteIcons[i].name == string.Format("ico_effect_{0}_{1}", id, id2))
+            if (spriteIcons[i].name == string.Format("ico_effect_{0}_{1}", id, targetId))
             {
                 return spriteIcons[i];
             }
@@ -161,33 +161,33 @@ public class EffectManager : MonoBehaviour
     /// </summary>
     public float GetEffectValue(int id)
     {
-        float r = 0;
+        float value = 0;
         for (int i = 0; i < lstDatas.Length; i++)
         {
             if ((int)lstDatas[i].EffectType == id)
             {
-                r += (float)lstDatas[i].EffectValue;
+                value += (float)lstDatas[i].EffectValue;
             }
         }
 
-        return r;
+        return value;
     }
 
     /// <summary>
     /// Sums only the rows of this type that also match the target id.
     /// </summary>
-    public float GetEffectValue(int id, int id2)
+    public float GetEffectValue(int id, int targetId)
     {
-        float r = 0;
+        float value = 0;
         for (int i = 0; i < lstDatas.Length; i++)
         {
-            if ((int)lstDatas[i].EffectType == id && lstDatas[i].TargetId == id2)
+            if ((int)lstDatas[i].EffectType == id && lstDatas[i].TargetId == targetId)
             {
-                r += (float)lstDatas[i].EffectValue;
+                value += (float)lstDatas[i].EffectValue;
             }
         }
 
-        return r;
+        return value;
     }
 
 }

@@ -11,7 +11,7 @@ public class EffectTimeLife : MonoBehaviour
         
     }
 
-    IEnumerator OnDestroy1()
+    IEnumerator HideAfterTimeLife()
     {
         yield return new WaitForSeconds(TimeLife);
 
@@ -32,6 +32,6 @@ public class EffectTimeLife : MonoBehaviour
     /// </summary>
     void OnEnable ()
     {
-         StartCoroutine(OnDestroy1());   
+         StartCoroutine(HideAfterTimeLife());   
     }
 }

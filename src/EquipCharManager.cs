@@ -88,17 +88,17 @@ public class EquipCharManager : MonoBehaviour
         return spriteIcons[0];
     }
 
-    public void SaveLevel(EquipCharData spe)
+    public void SaveLevel(EquipCharData data)
     {
         // The key is "EquipCharLevel" followed by the Id, e.g. Id 7 gives "EquipCharLevel7".
-        PlayerPrefs.SetInt(KeyLevel + spe.Id, spe.Level);
+        PlayerPrefs.SetInt(KeyLevel + data.Id, data.Level);
         UpdateEquipCharStatus();
     }
-    public void LoadLevel(EquipCharData spe)
+    public void LoadLevel(EquipCharData data)
     {
-        if (PlayerPrefs.HasKey(KeyLevel + spe.Id))
+        if (PlayerPrefs.HasKey(KeyLevel + data.Id))
         {
-            spe.Level = PlayerPrefs.GetInt(KeyLevel + spe.Id);
+            data.Level = PlayerPrefs.GetInt(KeyLevel + data.Id);
         }
     }
     public EquipCharData[] GetDatas()

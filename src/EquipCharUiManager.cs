@@ -19,23 +19,23 @@ public class EquipCharUiManager : MonoBehaviour
         EquipCharData[] datas = EquipCharManager.Instance.GetDatas();
         for (int i = 0; i < datas.Length; i++)
         {
-            ItemEquipChar beh = Instantiate(Resources.Load("ItemEquipChar", typeof(ItemEquipChar))) as ItemEquipChar;
-            beh.transform.SetParent(m_Parent, false);
-            beh.SetData(datas[i]);
-            beh.OnClick += Item_OnClick;
+            ItemEquipChar item = Instantiate(Resources.Load("ItemEquipChar", typeof(ItemEquipChar))) as ItemEquipChar;
+            item.transform.SetParent(m_Parent, false);
+            item.SetData(datas[i]);
+            item.OnClick += Item_OnClick;
             if (i == 0)
             {
                 m_Detail.ShowData(datas[i]);
                 // Every item is told that entry 0 is selected, so only the first item shows its
                 // highlight.
-                beh.SetSelect(datas[0]);
+                item.SetSelect(datas[0]);
             }
             else
             {
-                beh.SetSelect(datas[0]);
+                item.SetSelect(datas[0]);
             }
         
-            lstItem.Add(beh);
+            lstItem.Add(item);
         }
     }
 

@@ -115,31 +115,31 @@ public class EquipHeroManager : MonoBehaviour, IListener
     /// </summary>
     private EquipHeroDataCsv GetRandomEquipCsv()
     {
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
+        int weightRank1 = 0;
+        int weightRank2 = 0;
+        int weightRank3 = 0;
         for (int i = 0; i < equipCsvData.Length; i++)
         {
             EquipHeroDataCsv equip = equipCsvData[i];
             if (equip.Rank == 1)
             {
-                num1 += equip.Probability;
+                weightRank1 += equip.Probability;
             }
             if (equip.Rank == 2)
             {
-                num2 += equip.Probability;
+                weightRank2 += equip.Probability;
             }
             if (equip.Rank == 3)
             {
-                num3 += equip.Probability;
+                weightRank3 += equip.Probability;
             }
         }
-        int rdom = Random.Range(0, num1 + num2 + num3);
-        if (rdom < num1)
+        int rdom = Random.Range(0, weightRank1 + weightRank2 + weightRank3);
+        if (rdom < weightRank1)
         {
             return GetRandomEquipCsv(1);
         }
-        else if (rdom < num1 + num2)
+        else if (rdom < weightRank1 + weightRank2)
         {
             return GetRandomEquipCsv(2);
         }
@@ -314,13 +314,13 @@ public class EquipHeroManager : MonoBehaviour, IListener
     {
         for (int i = 0; i < lstEquip.Count; i++)
         {
-            EquipHeroData equip1 = lstEquip[i];
-            if (equip1.EquipType == equip.EquipType)
+            EquipHeroData owned = lstEquip[i];
+            if (owned.EquipType == equip.EquipType)
             {
-                if (equip1.IsEquip)
+                if (owned.IsEquip)
                 {
-                    equip1.IsEquip = false;
-                    DeleteEquip(equip1);
+                    owned.IsEquip = false;
+                    DeleteEquip(owned);
                 }
             }
         }
@@ -338,13 +338,13 @@ public class EquipHeroManager : MonoBehaviour, IListener
     {
         for (int i = 0; i < lstEquip.Count; i++)
         {
-            EquipHeroData equip1 = lstEquip[i];
-            if (equip1.EquipType == equip.EquipType)
+            EquipHeroData owned = lstEquip[i];
+            if (owned.EquipType == equip.EquipType)
             {
-                if (equip1.IsEquip)
+                if (owned.IsEquip)
                 {
 
-                    DeleteEquip(equip1);
+                    DeleteEquip(owned);
                     break;
                 }
             }
@@ -361,12 +361,12 @@ public class EquipHeroManager : MonoBehaviour, IListener
         DeleteEquip(equip);
         for (int i = 0; i < lstEquip.Count; i++)
         {
-            EquipHeroData equip1 = lstEquip[i];
-            if (equip1.EquipType == equip.EquipType)
+            EquipHeroData owned = lstEquip[i];
+            if (owned.EquipType == equip.EquipType)
             {
-                if (equip1.IsEquip)
+                if (owned.IsEquip)
                 {
-                    Equiped(equip1);
+                    Equiped(owned);
                     break;
                 }
             }
@@ -378,20 +378,20 @@ public class EquipHeroManager : MonoBehaviour, IListener
     /// </summary>
     private void Equiped(EquipHeroData equip)
     {
-        List<EquipOption> lstData1 = EquipOptionManager.Instance.GetEquip(equip.Id);
+        List<EquipOption> lstOption = EquipOptionManager.Instance.GetEquip(equip.Id);
         EffectManager.Instance.UpdateEffect(equip.EffectType, 0, equip.EffectFinal);
-        for (int i = 0; i < lstData1.Count; i++)
+        for (int i = 0; i < lstOption.Count; i++)
         {
-            EffectManager.Instance.UpdateEffect(lstData1[i].EffectType, 0, lstData1[i].EffectFinal);
+            EffectManager.Instance.UpdateEffect(lstOption[i].EffectType, 0, lstOption[i].EffectFinal);
         }
     }
     private void DeleteEquip(EquipHeroData equip)
     {
-        List<EquipOption> lstData1 = EquipOptionManager.Instance.GetEquip(equip.Id);
+        List<EquipOption> lstOption = EquipOptionManager.Instance.GetEquip(equip.Id);
         EffectManager.Instance.RemoveEffect(equip.EffectType, 0, equip.EffectFinal);
-        for (int i = 0; i < lstData1.Count; i++)
+        for (int i = 0; i < lstOption.Count; i++)
         {
-            EffectManager.Instance.RemoveEffect(lstData1[i].EffectType, 0, lstData1[i].EffectFinal);
+            EffectManager.Instance.RemoveEffect(lstOption[i].EffectType, 0, lstOption[i].EffectFinal);
         }
     }
     public void OnEvent(EVENT_TYPE Event_Type, Component Sender, object Pram = null)

@@ -64,8 +64,8 @@ public class HeroSpine : MonoBehaviour
 		skeleton.state.Event += HandleEvent;
 
         //set equip
-        EquipHeroData d = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.WEAPON);
-        if (d == null)
+        EquipHeroData weaponEquip = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.WEAPON);
+        if (weaponEquip == null)
         {
             // -1 is passed when nothing is equipped in that slot; the image manager is relied on
             // to return default attachment names for it.
@@ -73,25 +73,25 @@ public class HeroSpine : MonoBehaviour
         }
         else
         {
-            SetWeapon(d.IdCsv);
+            SetWeapon(weaponEquip.IdCsv);
         }
-        EquipHeroData d1 = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.BODY);
-        if (d1 == null)
+        EquipHeroData bodyEquip = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.BODY);
+        if (bodyEquip == null)
         {
             SetBody(-1);
         }
         else
         {
-            SetBody(d1.IdCsv);
+            SetBody(bodyEquip.IdCsv);
         }
-        EquipHeroData d2 = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.HEAD);
-        if (d2 == null)
+        EquipHeroData headEquip = EquipHeroManager.Instance.GetItemEquipped((int)EQUIPMENT_HERO_TYPE.HEAD);
+        if (headEquip == null)
         {
             SetHead(-1);
         }
         else
         {
-            SetHead(d2.IdCsv);
+            SetHead(headEquip.IdCsv);
         }
         
     }
@@ -113,18 +113,16 @@ public class HeroSpine : MonoBehaviour
     /// </summary>
     public void SetBody(int id)
     {
-        string[] b = EquipImageManager.Instance.GetBody(id);
-        body = b;
-        skeleton.skeleton.SetAttachment("42_UpperBody", b[0]);
-        skeleton.skeleton.SetAttachment("31_Rhand", b[1]);
-        skeleton.skeleton.SetAttachment("32_Lhand", b[2]);
-        skeleton.skeleton.SetAttachment("51_Rleg", b[3]);
-        skeleton.skeleton.SetAttachment("52_Lleg", b[4]);
+        body = EquipImageManager.Instance.GetBody(id);
+        skeleton.skeleton.SetAttachment("42_UpperBody", body[0]);
+        skeleton.skeleton.SetAttachment("31_Rhand", body[1]);
+        skeleton.skeleton.SetAttachment("32_Lhand", body[2]);
+        skeleton.skeleton.SetAttachment("51_Rleg", body[3]);
+        skeleton.skeleton.SetAttachment("52_Lleg", body[4]);
     }
     public void SetWeapon(int id)
     {
-        string w = EquipImageManager.Instance.GetWeapon(id);
-        weapon = w;
+        weapon = EquipImageManager.Instance.GetWeapon(id);
         skeleton.skeleton.SetAttachment("52_weapon", weapon);
     }
     /// <summary>
@@ -133,22 +131,21 @@ public class HeroSpine : MonoBehaviour
     /// </summary>
     public void SetHead(int id)
     {
-        string[] h = EquipImageManager.Instance.GetHead(id);
-        head = h;
-        skeleton.skeleton.SetAttachment("14_front_HAT", h[0]);
-        if (h[1] == string.Empty)
+        head = EquipImageManager.Instance.GetHead(id);
+        skeleton.skeleton.SetAttachment("14_front_HAT", head[0]);
+        if (head[1] == string.Empty)
             skeleton.skeleton.SetAttachment("15_back_HAT", null);
         else
-        skeleton.skeleton.SetAttachment("15_back_HAT", h[1]);
-        skeleton.skeleton.SetAttachment("12_fronthair", h[2]);
+        skeleton.skeleton.SetAttachment("15_back_HAT", head[1]);
+        skeleton.skeleton.SetAttachment("12_fronthair", head[2]);
     }
-    private float t1 = 0;
+    private float timeSinceAtk = 0;
     private int index = 0;
     void HandleEvent(Spine.AnimationState state, int trackIndex, Spine.Event e){
         if (e.Data.name == "Skill_Big_Sword")
         {
             Vector3 pos = StageManager.Instance.posMob.transform.position - new Vector3(0, 0.2f, 0);
-            GameObject ef = Instantiate(Resources.Load("EF/Skill1", typeof(GameObject)), pos, Quaternion.Euler(new Vector3(-90,0,0))) as GameObject;
+            Instantiate(Resources.Load("EF/Skill1", typeof(GameObject)), pos, Quaternion.Euler(new Vector3(-90,0,0)));
             // Clears the flag set by PlaySkill1, which lets attacks play again once the effect has
             // spawned.
             isPlaySkill1 = false;
@@ -164,13 +161,13 @@ public class HeroSpine : MonoBehaviour
         backtoWait = false;
         // Speeds the attack up when calls come closer than 0.3 s apart, never slows it; e.g. calls
         // 0.15 s apart give timeScale 2, and 0.5 s apart stay at 1.
-        float t = (0.3f / t1);
-        if (t < 1.0f)
+        float scale = (0.3f / timeSinceAtk);
+        if (scale < 1.0f)
         {
-            t = 1.0f;
+            scale = 1.0f;
         }
-        skeleton.timeScale = t;
-        t1 = 0;
+        skeleton.timeScale = scale;
+        timeSinceAtk = 0;
         // AtkSpine must not be empty; index wraps to cycle through the attacks in order.
         skeleton.state.SetAnimation(0, AtkSpine[index], false);
         index++;
@@ -179,7 +176,7 @@ public class HeroSpine : MonoBehaviour
     }
     void Update()
     {
-        t1 += Time.deltaTime;
+        timeSinceAtk += Time.deltaTime;
         if (backtoWait)
         {
             timeBack -= Time.deltaTime;

@@ -56,9 +56,9 @@ public class ItemEquipChar : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Selection is matched by Id, not by reference.
     /// </summary>
-    public void SetSelect(EquipCharData equp)
+    public void SetSelect(EquipCharData selected)
     {
-        if (equp.Id == m_Data.Id)
+        if (selected.Id == m_Data.Id)
         {
             imgSelect.gameObject.SetActive(true);
         }

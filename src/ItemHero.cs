@@ -29,11 +29,11 @@ public class ItemHero : MonoBehaviour, IListener
 
     void Start()
     {
-        StartCoroutine(Start1());
+        StartCoroutine(InitNextFrame());
         EventManager.Instance.AddListener(EVENT_TYPE.UPDATE_NAME, this);
     }
 
-    IEnumerator Start1()
+    IEnumerator InitNextFrame()
     {
         // Waits one frame so the resource and hero managers can finish setting up before their
         // data is read.
@@ -59,13 +59,12 @@ public class ItemHero : MonoBehaviour, IListener
         }
         else
         {
-            const int a = 0;
             // Fill shows progress from the previous buff level to the next; e.g. previous 10, next
             // 20, Lv 15 gives 0.5. With no previous buff the start is 0.
-            int p = m_HeroData.BuffPre != null ? m_HeroData.BuffPre.ConditionLv : a;
-            int n = m_HeroData.BuffNext != null ? m_HeroData.BuffNext.ConditionLv : a;
-            int c = n - p;
-            gaugeBuffCommon.fillAmount = c == 0 ? 1 : ((float)(m_HeroData.Lv - p) / c);
+            int min = m_HeroData.BuffPre != null ? m_HeroData.BuffPre.ConditionLv : 0;
+            int max = m_HeroData.BuffNext != null ? m_HeroData.BuffNext.ConditionLv : 0;
+            int con = max - min;
+            gaugeBuffCommon.fillAmount = con == 0 ? 1 : ((float)(m_HeroData.Lv - min) / con);
         }
     }
 
@@ -79,13 +78,13 @@ public class ItemHero : MonoBehaviour, IListener
             int oldLv = m_HeroData.Lv;
             Hero.Instance.LvUp();
             SoundScripts.Instance.PlaySoundLvUp();
-            var less = BuffManager.Instance.GetValueUpHeroBuff(oldLv, m_HeroData.Lv);
+            var upValue = BuffManager.Instance.GetValueUpHeroBuff(oldLv, m_HeroData.Lv);
             // A multiplier of 1 means no buff threshold was crossed, so no popup is shown.
-            if (less != 1)
+            if (upValue != 1)
             {
-                UpBuffAnimation up = Instantiate(Resources.Load("UpBuffCommon", typeof(UpBuffAnimation))) as UpBuffAnimation;
-                up.Show(string.Format("X{0}\nDPS", less.ToString()));
-                up.transform.SetParent(imgFrame.transform, false);
+                UpBuffAnimation upValueAn = Instantiate(Resources.Load("UpBuffCommon", typeof(UpBuffAnimation))) as UpBuffAnimation;
+                upValueAn.Show(string.Format("X{0}\nDPS", upValue.ToString()));
+                upValueAn.transform.SetParent(imgFrame.transform, false);
             }
         }
     }

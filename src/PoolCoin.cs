@@ -30,9 +30,9 @@ public class PoolCoin : MonoBehaviour, IListener
          lstCoin = new List<CoinDrop>();
         for (int i = 0; i < 5; i++)
         {
-            CoinDrop o = Instantiate(m_Coin);
-            o.gameObject.SetActive(false);
-            lstCoin.Add(o);
+            CoinDrop coin = Instantiate(m_Coin);
+            coin.gameObject.SetActive(false);
+            lstCoin.Add(coin);
 
         }
 
@@ -49,22 +49,22 @@ public class PoolCoin : MonoBehaviour, IListener
         {
             num = (int)gold;
         }
-        double sl = gold / num;
-        sl = Common.RoundDown(sl);
+        double goldPerCoin = gold / num;
+        goldPerCoin = Common.RoundDown(goldPerCoin);
         // If gold is 0, num also becomes 0, and the division gives NaN, which is not 0; no coins
         // drop since the loop runs zero times.
-        if (sl == 0)
+        if (goldPerCoin == 0)
         {
-            sl = 1;
+            goldPerCoin = 1;
         }
         for (int i = 0; i < num; i++)
         {
             if (i == num - 1)
             {
-                sl = gold - ((num - 1) * sl);
+                goldPerCoin = gold - ((num - 1) * goldPerCoin);
             }
 
-            Drop(pos, idResource, sl);
+            Drop(pos, idResource, goldPerCoin);
         }
     }
     /// <summary>
@@ -74,19 +74,19 @@ public class PoolCoin : MonoBehaviour, IListener
     {
         for (int i = 0; i < lstCoin.Count; i++)
         {
-            CoinDrop o = lstCoin[i];
-            if (!o.gameObject.activeSelf)
+            CoinDrop coin = lstCoin[i];
+            if (!coin.gameObject.activeSelf)
             {
-                o.transform.position = pos;
-                o.Show(idResource, gold);
+                coin.transform.position = pos;
+                coin.Show(idResource, gold);
                 return;
             }
         }
-        CoinDrop ss = Instantiate(m_Coin);
-        ss.gameObject.SetActive(false);
-        lstCoin.Add(ss);
-        ss.transform.position = pos;
-        ss.Show(idResource, gold);
+        CoinDrop newCoin = Instantiate(m_Coin);
+        newCoin.gameObject.SetActive(false);
+        lstCoin.Add(newCoin);
+        newCoin.transform.position = pos;
+        newCoin.Show(idResource, gold);
 
     }
 
@@ -94,9 +94,9 @@ public class PoolCoin : MonoBehaviour, IListener
     {
         // A zero-length cast hits every collider under the tap point, so overlapping coins are all
         // collected.
-        RaycastHit2D[] hit = Physics2D.RaycastAll(pos, Vector2.zero);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(pos, Vector2.zero);
 
-        foreach (var item in hit)
+        foreach (var item in hits)
         {
             if (item.collider != null)
             {

@@ -61,16 +61,16 @@ public class QuestManager : MonoBehaviour,IListener
 	}
 	void CheckQuestFinish()
 	{
-		bool b=false;
+		bool isFinish=false;
 		for (int i = 0; i < currentQuest.Length; i++)
 		{
 			if (currentQuest[i].ValueCurrent>=currentQuest[i].ConditionFinal)
 			{
-				b=true;
+				isFinish=true;
 				break;
 			}
 		}
-		EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_FINISH_QUEST,this,b);
+		EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_FINISH_QUEST,this,isFinish);
 	}
 	#region Load-Save-Quest
 

@@ -37,8 +37,8 @@ public class SkillItemPopup : MonoBehaviour {
 			else
 			{
 				UnlockObj.SetActive(true);
-				Word BtunlockWord=WordManager.GetWordById(2004);
-				lbUnlock.text=WordManager.GetTextHasValue(BtunlockWord,m_Data.UnlockLv);
+				Word wordUnlockLv=WordManager.GetWordById(2004);
+				lbUnlock.text=WordManager.GetTextHasValue(wordUnlockLv,m_Data.UnlockLv);
 			}
 		}
 		else

@@ -100,7 +100,7 @@ public class TapManager : MonoBehaviour
         if (currentInterval >= interval)
         {
             currentInterval = 0;
-            ShowTapEffect1(pos);
+            PlayTapEffect(pos);
             m_Hero.Attack();
             StatsManager.Instance.UpdateTap();
             if (TutorialManager.Instance.TutorialId == 1)
@@ -110,7 +110,7 @@ public class TapManager : MonoBehaviour
         }
     }
 
-    public void ShowTapEffect1(Vector2 pos)
+    public void PlayTapEffect(Vector2 pos)
     {
         PoolCoin.Instance.TouchToCoin(pos);
         for (int a = 0; a < lstTapEffect.Count; a++)

@@ -13,8 +13,8 @@ public class WordItemValue : MonoBehaviour, IListener
     private int m_IdClass;
     private string valueText = string.Empty;
     private string valueNum;
-    private string type1 = "[Num]";
-    private string type2 = "[Num]%";
+    private string tagNum = "[Num]";
+    private string tagNumPercent = "[Num]%";
     Word m_Word;
 
     /// <summary>
@@ -44,7 +44,7 @@ public class WordItemValue : MonoBehaviour, IListener
             valueText = WordManager.GetText(m_Word);
             // Reapplies the last number to the new language's text. Until SetText(string) runs,
             // valueNum is null and "[Num]" is removed.
-            LbContent.text = valueText.Replace(type1, valueNum);
+            LbContent.text = valueText.Replace(tagNum, valueNum);
         }
     }
 
@@ -55,7 +55,7 @@ public class WordItemValue : MonoBehaviour, IListener
     public void SetText(string value)
     {
         valueNum = value;
-        LbContent.text = valueText.Replace(type1, valueNum);
+        LbContent.text = valueText.Replace(tagNum, valueNum);
     }
     /// <summary>
     /// Shows value as given, bypassing the template. The next language change overwrites it.

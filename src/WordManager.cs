@@ -66,8 +66,8 @@ public class WordManager : MonoBehaviour
 
     void LoadCsv()
     {
-        TextAsset artibuteFile = Resources.Load("CSV/mst_Word") as TextAsset;
-        string[,] grid = CSVReader.SplitCsvGrid(artibuteFile.text);
+        TextAsset csvFile = Resources.Load("CSV/mst_Word") as TextAsset;
+        string[,] grid = CSVReader.SplitCsvGrid(csvFile.text);
         // grid is indexed [column, row]. Row 0 is skipped, and rows 1 to GetUpperBound(1)−1 fill
         // the array, whose length equals that count.
         words = new Word[(grid.GetUpperBound(1)) - 1];
@@ -90,9 +90,9 @@ public class WordManager : MonoBehaviour
             {
                 if (words[i].Id > words[j].Id)
                 {
-                    Word tempAtb = words[i];
+                    Word temp = words[i];
                     words[i] = words[j];
-                    words[j] = tempAtb;
+                    words[j] = temp;
                 }
             }
         }

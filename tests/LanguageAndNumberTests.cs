@@ -36,10 +36,10 @@ public class LanguageAndNumberTests : SceneTest
     {
         Assert.Equal("1T", Carry.Convert(1e12));
         Assert.Equal("999.99B", Carry.Convert(999.99e9));
-        MyString m = Carry.Convert1(999996);
+        MyString m = Carry.ConvertSplit(999996);
         Assert.Equal("1", m.s1);
         Assert.Equal("M", m.s2);
-        MyString plain = Carry.Convert1(12.3456);
+        MyString plain = Carry.ConvertSplit(12.3456);
         Assert.Equal("12.35", plain.s1);
         Assert.Equal(string.Empty, plain.s2);
     }

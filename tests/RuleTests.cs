@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: quest picks and caps, the equipment save binder, resource clamps,
+/// The game's rules: quest picks and caps, the equipment save binder, resource clamps,
 /// stat kinds, word look-up misses and event delivery.
 /// </summary>
 public class RuleTests : SceneTest
