@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Globalization;
 
 public class DebugScripts : MonoBehaviour
 {
@@ -23,14 +22,12 @@ public class DebugScripts : MonoBehaviour
     public void OnAddGold(float value)
     {
         // Grants gold at the 1e300 cap. The argument is ignored.
-        double val = double.Parse("1.00E+300", CultureInfo.InvariantCulture);
-        PoolCoinFly.Instance.MoveDirect(Vector3.zero, 1, val, 10, false);
+        PoolCoinFly.Instance.MoveDirect(Vector3.zero, 1, 1e300, 10, false);
     }
     
     public void OnAddGold100(float value)
     {
-        double val = 100;
-        PoolCoinFly.Instance.MoveDirect(Vector3.zero, 1, val, 10, false);
+        PoolCoinFly.Instance.MoveDirect(Vector3.zero, 1, 100, 10, false);
     }
 
     public void OnAddRelix(float value)
@@ -84,7 +81,7 @@ public class DebugScripts : MonoBehaviour
 
         EquipCharManager.Instance.SaveLevel(data);
 
-        PopupGetNewItem popup = UiManager.Instance.ShowPopupGetNewEquipChar(data);
+        UiManager.Instance.ShowPopupGetNewEquipChar(data);
 
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_EFFECT, this, null);
     }

@@ -164,7 +164,7 @@ public class EffectManager : MonoBehaviour
         float value = 0;
         for (int i = 0; i < lstDatas.Length; i++)
         {
-            if ((int)lstDatas[i].EffectType == id)
+            if (lstDatas[i].EffectType == id)
             {
                 value += (float)lstDatas[i].EffectValue;
             }
@@ -181,7 +181,7 @@ public class EffectManager : MonoBehaviour
         float value = 0;
         for (int i = 0; i < lstDatas.Length; i++)
         {
-            if ((int)lstDatas[i].EffectType == id && lstDatas[i].TargetId == targetId)
+            if (lstDatas[i].EffectType == id && lstDatas[i].TargetId == targetId)
             {
                 value += (float)lstDatas[i].EffectValue;
             }

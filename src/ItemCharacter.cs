@@ -58,7 +58,7 @@ public class ItemCharacter : MonoBehaviour, IListener
 
 		imgIcon.sprite = CharacterManager.Instance.GetIcon(m_Data.Id);
 
-		imgShadow.SetActive(m_Data.Lv > 0 ? false : true);
+		imgShadow.SetActive(m_Data.Lv == 0);
 
 		// Type counts from 1, so type 1 uses the first sprite.
 		imgType.sprite = spriteType[m_Data.Type - 1];
@@ -125,7 +125,7 @@ public class ItemCharacter : MonoBehaviour, IListener
 				CharacterManager.Instance.LevelUp(m_Data);
 
 				UpdateBuffGauge();
-				imgShadow.SetActive(m_Data.Lv > 0 ? false : true);
+				imgShadow.SetActive(m_Data.Lv == 0);
 
 				double upValue = BuffManager.Instance.GetValueUp(m_Data, valueOld, m_Data.Lv);
 				// A multiplier of 1 means the level up crossed no buff threshold, so no popup is

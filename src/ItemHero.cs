@@ -129,11 +129,11 @@ public class ItemHero : MonoBehaviour, IListener
     {
         lbCost.text = string.Format("{0}", Carry.Convert(m_HeroData.CostFinal));
 
-        BtLvUp.SetEnable(m_HeroData.CostFinal <= m_Cost.ValueCurrent ? true : false);
+        BtLvUp.SetEnable(m_HeroData.CostFinal <= m_Cost.ValueCurrent);
         
         lbLvUp.text = string.Format("x{0}", m_HeroData.LevelUp);
         lbAtkUp.text = string.Format("+{0} DMG", Carry.Convert(m_HeroData.AtkUp));
-        if (BtLvUp.m_IsEnable == true)
+        if (BtLvUp.m_IsEnable)
         {
             TutorialManager.Instance.ShowTutorial((int)TUTORIAL_STEP.CLICK_LVUP);
         }

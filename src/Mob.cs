@@ -109,11 +109,11 @@ public class Mob : MonoBehaviour
             // Clamped so the gauge never shows negative HP.
             currentHp = 0;
             int coin = Common.GetNumCoin(1, m_Data.GoldFinal, true, true, m_Data.IsBoss, m_Data.IsRare);
-            PoolCoin.Instance.DropCoin(posCoin.position, 1, m_Data.GoldFinal, (int)coin);
+            PoolCoin.Instance.DropCoin(posCoin.position, 1, m_Data.GoldFinal, coin);
 
             // Hidden at once; the object itself lives 0.7 s more so OnDie can finish.
             render.enabled = false;
-            GameObject obj = Instantiate(Resources.Load("MonsterChange", typeof(GameObject)), this.transform.position + new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+            Instantiate(Resources.Load("MonsterChange", typeof(GameObject)), this.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
             // Blocks further taps immediately; InitNew is deferred to OnDie so the next mob spawns
             // only after this one is gone.
             StageManager.Instance.DieMob();

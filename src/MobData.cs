@@ -47,7 +47,7 @@ public class MobData
     public void CalData(int stage, int wave)
     {
         // Wave 0 is always the boss wave.
-        isBoss = wave == 0 ? true : false;
+        isBoss = wave == 0;
 
         // Must be set after isBoss, since a boss can never be rare.
         isRare = CalRareProbability();
@@ -64,8 +64,7 @@ public class MobData
             rareProbFinal = rareProbBase + (float)Effect102.EffectValue;
             // Range with int bounds returns 0 to 99, so a rate of 0.01 gives 1 in 100.
             int rand = UnityEngine.Random.Range(0, 100);
-            bool temp = (rand < (rareProbFinal * 100)) ? true : false;
-            return temp;
+            return rand < (rareProbFinal * 100);
         }
 
         return false;
@@ -137,14 +136,12 @@ public class MobData
 
     public double MobNormalGold(int stage)
     {
-        double temp = CalGold(stage, false, false);
-        return temp;
+        return CalGold(stage, false, false);
     }
 
     public double MobNormalHp(int stage)
     {
-        double temp = CalHp(stage, false, false);
-        return temp;
+        return CalHp(stage, false, false);
     }
 
     private int CalHpRate(int stage, bool boss)

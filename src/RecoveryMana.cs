@@ -66,7 +66,7 @@ public class RecoveryMana : MonoBehaviour,IListener
             RecoveryTime=PlayerPrefs.GetFloat (KeyTime);
            
             RecoveryTime-=TimeManager.Instance.GetTimeLeft();
-            isRecovery=(RecoveryTime>0?true:false);
+            isRecovery=RecoveryTime>0;
         }
         else
         {

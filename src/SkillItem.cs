@@ -88,7 +88,7 @@ public class SkillItem : MonoBehaviour {
 		lbLv.text=m_Data.Level.ToString();
 		lbMana.text=string.Format("{0}",m_Data.ManaFinal);
 		lbEffect.text=WordManager.GetTextHasValue(m_Data.WordEffect,m_Data.EffectFinal);
-		imgShadow.SetActive(m_Data.Level==0?true:false);
+		imgShadow.SetActive(m_Data.Level==0);
 		UpdateButtonUI();
 	}
 	public void UpdateButtonUI()
@@ -105,7 +105,7 @@ public class SkillItem : MonoBehaviour {
 			if (HeroLv>=m_Data.UnlockLv)
 			{
 				lbUnlock.text=WordManager.GetText(WordUnlock);
-				BtLvUp.SetEnable(m_Data.CostFinal<=m_Cost.ValueCurrent?true:false,true);
+				BtLvUp.SetEnable(m_Data.CostFinal<=m_Cost.ValueCurrent,true);
 			}
 			else
 			{
@@ -114,15 +114,15 @@ public class SkillItem : MonoBehaviour {
 			}
 			// Attention marker shows on a locked skill once the hero level reaches UnlockLv,
 			// whether or not the player can afford it.
-			goAttention.SetActive(HeroLv>=m_Data.UnlockLv?true:false);
+			goAttention.SetActive(HeroLv>=m_Data.UnlockLv);
 		}
 		else
 		{
-			BtLvUp.SetEnable(m_Data.CostFinal<=m_Cost.ValueCurrent?true:false,false);
+			BtLvUp.SetEnable(m_Data.CostFinal<=m_Cost.ValueCurrent,false);
 			lbUnlock.text=string.Empty;
 			goAttention.SetActive(false);
 		}
-		ico_LvUp.SetActive(m_Data.Level>0?true:false);
+		ico_LvUp.SetActive(m_Data.Level>0);
 		lbCost.text=Carry.Convert(m_Data.CostFinal);
 	}
 }

@@ -103,21 +103,21 @@ public class StageManager : MonoBehaviour, IListener
         List<Mob> lst = new List<Mob>();
         for (int i = 0; i < Mobs.Length; i++)
         {
-            Mob m = Instantiate(Mobs[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity) as Mob;
+            Mob m = Instantiate(Mobs[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity);
             lst.Add(m);
             yield return new WaitForEndOfFrame();
         }
 
         for (int i = 0; i < Boss.Length; i++)
         {
-            Mob m = Instantiate(Boss[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity) as Mob;
+            Mob m = Instantiate(Boss[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity);
             lst.Add(m);
             yield return new WaitForEndOfFrame();
         }
 
         for (int i = 0; i < Rares.Length; i++)
         {
-            Mob m = Instantiate(Rares[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity) as Mob;
+            Mob m = Instantiate(Rares[i], transform.position + new Vector3(20, 0, 0), Quaternion.identity);
             lst.Add(m);
             yield return new WaitForEndOfFrame();
         }
@@ -213,17 +213,17 @@ public class StageManager : MonoBehaviour, IListener
                     break;
             }
 
-            m_MobCurrent = Instantiate(Boss[index], posMob.position, Quaternion.identity) as Mob;
+            m_MobCurrent = Instantiate(Boss[index], posMob.position, Quaternion.identity);
 
         }
         else if (m_MobData.IsRare)
         {
 
-            m_MobCurrent = Instantiate(Rares[UnityEngine.Random.Range(0, Rares.Length)], posMob.position, Quaternion.identity) as Mob;
+            m_MobCurrent = Instantiate(Rares[UnityEngine.Random.Range(0, Rares.Length)], posMob.position, Quaternion.identity);
         }
         else
         {
-            m_MobCurrent = Instantiate(Mobs[UnityEngine.Random.Range(0, Mobs.Length)], posMob.position, Quaternion.identity) as Mob;
+            m_MobCurrent = Instantiate(Mobs[UnityEngine.Random.Range(0, Mobs.Length)], posMob.position, Quaternion.identity);
         }
 
         m_MobCurrent.InitMob(m_MobData, m_HpGauge);

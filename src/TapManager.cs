@@ -27,7 +27,7 @@ public class TapManager : MonoBehaviour
         // Five tap effects pooled up front; more are created only when all are busy.
         for (int a = 0; a < 5; a++)
         {
-            GameObject obj = Instantiate(m_TapEffect) as GameObject;
+            GameObject obj = Instantiate(m_TapEffect);
 
             obj.SetActive(false);
             lstTapEffect.Add(obj);
@@ -46,7 +46,7 @@ public class TapManager : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
            
-            Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             bool isAttack = true;
             List<RaycastResult> results = new List<RaycastResult>();
             PointerEventData pos = new PointerEventData(EventSystem.current);
@@ -75,7 +75,7 @@ public class TapManager : MonoBehaviour
             if (t.phase == TouchPhase.Began)
             {
                 bool isAttack = true;
-                Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(t.position);
+                Vector2 touchPos = Camera.main.ScreenToWorldPoint(t.position);
                 List<RaycastResult> results = new List<RaycastResult>();
                 PointerEventData pos = new PointerEventData(EventSystem.current);
                 pos.position = t.position;
@@ -124,7 +124,7 @@ public class TapManager : MonoBehaviour
         }
 
         // Pool grows here; the new object is left active and kept for reuse.
-        GameObject obj = Instantiate(m_TapEffect) as GameObject;
+        GameObject obj = Instantiate(m_TapEffect);
         obj.transform.position = pos;
         lstTapEffect.Add(obj);
     }

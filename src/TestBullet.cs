@@ -31,7 +31,7 @@ public class TestBullet : MonoBehaviour
         {
             // Flattened to 2D so the projectile aims in the camera plane from the world origin.
             Vector3 vector = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            var newHit = Instantiate(projectiles[currentProjectile], Vector3.zero, Quaternion.identity) as GameObject;
+            var newHit = Instantiate(projectiles[currentProjectile], Vector3.zero, Quaternion.identity);
             newHit.transform.LookAt(vector);
             newHit.GetComponent<ProjectileScript>().impactNormal = vector;
             newHit.GetComponent<ProjectileScript>().Move(vector);
