@@ -105,11 +105,11 @@ public class DetailEquipHero : MonoBehaviour, IListener
 
         }
 
-        if (equip.EquipType == 1)
+        if (equip.EquipType == (int)EQUIPMENT_HERO_TYPE.WEAPON)
         {
             lbTitle.text = WordManager.GetText(WordManager.GetWordById(4101));
         }
-        else if (equip.EquipType == 2)
+        else if (equip.EquipType == (int)EQUIPMENT_HERO_TYPE.BODY)
         {
             lbTitle.text = WordManager.GetText(WordManager.GetWordById(4102));
         }

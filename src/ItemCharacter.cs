@@ -178,7 +178,7 @@ public class ItemCharacter : MonoBehaviour, IListener
 					}
 
 					// tutorial
-					if (BtLvUp.m_IsEnable && m_Data.Lv == 0 && m_Data.Id == 1 && PlayerPrefs.HasKey(string.Format("{0}{1}", Common.KeyTutorial, 2)))
+					if (BtLvUp.m_IsEnable && m_Data.Lv == 0 && m_Data.Id == 1 && PlayerPrefs.HasKey(string.Format("{0}{1}", Common.KeyTutorial, (int)TUTORIAL_STEP.CLICK_LVUP)))
 					{
 						TutorialManager.Instance.AddStep(3, BtLvUp.gameObject);
 						TutorialManager.Instance.ShowTutorial(3);
@@ -250,7 +250,7 @@ public class ItemCharacter : MonoBehaviour, IListener
 		lbCost.text = string.Format("{0}", Carry.Convert(m_Data.CostFinal));
 
 		// tutorial
-		if (BtLvUp.m_IsEnable && m_Data.Lv == 0 && m_Data.Id == 1 && PlayerPrefs.HasKey(string.Format("{0}{1}", Common.KeyTutorial, 2)))
+		if (BtLvUp.m_IsEnable && m_Data.Lv == 0 && m_Data.Id == 1 && PlayerPrefs.HasKey(string.Format("{0}{1}", Common.KeyTutorial, (int)TUTORIAL_STEP.CLICK_LVUP)))
 		{
 			TutorialManager.Instance.AddStep(3, BtLvUp.gameObject);
 			TutorialManager.Instance.ShowTutorial(3);

@@ -310,11 +310,11 @@ public class StageManager : MonoBehaviour, IListener
         {
             CalMobNum();
             Stage += 1;
-            // Stage 6 is reached only after clearing stage 5, which finishes tutorial step 5 once.
-            if (Stage == 6 && !PlayerPrefs.HasKey(Common.KeyTutorial + 5))
+            // Stage 6 is reached only after clearing stage 5, which finishes that tutorial step once.
+            if (Stage == 6 && !PlayerPrefs.HasKey(Common.KeyTutorial + (int)TUTORIAL_TYPE.HELPER_UPGRADE_POS))
             {
-                PlayerPrefs.SetInt(Common.KeyTutorial + 5, 1);
-                EventManager.Instance.PostNotification(EVENT_TYPE.FINISH_TUTORIAL, this, 5);
+                PlayerPrefs.SetInt(Common.KeyTutorial + (int)TUTORIAL_TYPE.HELPER_UPGRADE_POS, 1);
+                EventManager.Instance.PostNotification(EVENT_TYPE.FINISH_TUTORIAL, this, (int)TUTORIAL_TYPE.HELPER_UPGRADE_POS);
             }
             if (Stage == 21 && !PlayerPrefs.HasKey(Common.KeyTutorial + 7))
             {

@@ -103,9 +103,9 @@ public class TapManager : MonoBehaviour
             PlayTapEffect(pos);
             m_Hero.Attack();
             StatsManager.Instance.UpdateTap();
-            if (TutorialManager.Instance.TutorialId == 1)
+            if (TutorialManager.Instance.TutorialId == (int)TUTORIAL_STEP.TAP)
             {
-                TutorialManager.Instance.CompleteTutorial(1);
+                TutorialManager.Instance.CompleteTutorial((int)TUTORIAL_STEP.TAP);
             }
         }
     }
