@@ -26,7 +26,7 @@ public class HeroSpine : MonoBehaviour
 	private float timeBack;
 
     private float t = 0.08f;
-    private float _time = 0.08f;
+    private float timeBackDelay = 0.08f;
 
     string[] body;
     string weapon;
@@ -56,7 +56,7 @@ public class HeroSpine : MonoBehaviour
             {
                 // An attack goes back to Wait a moment after it ends, unless another one starts.
                 backtoWait = true;
-                timeBack = _time;
+                timeBack = timeBackDelay;
             }
         };
 		// The skill effect is spawned from the animation's "Skill_Big_Sword" event, not at
